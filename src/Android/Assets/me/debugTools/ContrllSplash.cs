@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class ContrllSplash : MonoBehaviour {
+
+    // Use this for initialization
+    void Start () {
+    }
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class LightMove : MonoBehaviour
+{
+    void Start ()
+	{
+
+	}
+
+	void Update ()
+	{
+
+	}
+}

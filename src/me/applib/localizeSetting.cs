@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class localizeSetting : ScriptableObject
+{
+    public string currentLanguage = "JPN";
+}
