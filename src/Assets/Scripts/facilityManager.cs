@@ -160,6 +160,14 @@ public class facilityManager : UniqueObject<facilityManager>
 		return facilityList[index];
 	}
 
+	//施設の番号(POSTはSHOP側、ほかはROAD側)
+	public enum TYPE { POST = 9, SIBATAI = 8, TORII = 11, KONBINI = 12, GASOLINE = 13 }
+
+	public bool HasFacility(TYPE type)
+	{
+		return HasFacility((int)type);
+	}
+
 	public void DispSeasonObj()
 	{
 		if (HasFacility(10))

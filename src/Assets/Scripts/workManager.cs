@@ -9,6 +9,8 @@ public class workManager : UniqueObject<workManager>
 	public Canvas workAchievement;
 	public GameObject refTelephone;
 
+	public enum JOB_TYPE { NUMBER_OF_START, TOUCH_CUSTOMER, PLAY_GACHA, PLAY_STOCK, BOOK_FILL_COUNT, NUMBER_OF_WORK_FINISH, OPEN_SPECIFIED_MENU, VISIT_ALL_MONTH, PLAY_TIME }
+
 	float workCheckTime;
 	float workProbability;
 
@@ -110,7 +112,7 @@ public class workManager : UniqueObject<workManager>
 			}
 		}
 
-		if(UniqueObject<menuStatusManager>.instance.isOpen() == true || UniqueObject<GameManager>.instance.feverMode != fever.STATE.NONE)
+		if(UniqueObject<menuStatusManager>.instance.isOpen() == true || UniqueObject<GameManager>.instance.feverMode != GameManager.FEVERMODE.NONE)
 		{
 			return;
 		}

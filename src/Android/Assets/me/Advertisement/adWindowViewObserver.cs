@@ -1,0 +1,48 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Pririmex;
+
+public class adWindowViewObserver : menuViewObserver
+{
+    public Image refCharImage;
+    public Sprite[] charImage;
+
+    protected new void OnEnable()
+    {
+        base.OnEnable();
+
+        if (!isInitialized)
+        {
+            initButton("BUTTON_watch", OnClickWatch);
+        }
+
+        isInitialized = true;
+    }
+
+    protected new void OnDisable()
+    {
+        base.OnDisable();
+    }
+
+    public void SetChar(int charID)
+    {
+        refCharImage.sprite = charImage[charID];
+    }
+
+    void OnClickWatch()
+    {
+        UniqueObject<SoundManager>.instance.PlaySE(SoundData.SE.BUTTON_OK);
+
+        GameObject adReward = GameObject.Find("AdRewardManager");
+        if (adReward && adReward.GetComponent<AdRewardControler>().IsReadyAny())
+        {
+            adReward.SendMessage("Show");
+        }
+    }
+
+    //報酬をもらったら閉じる
+    public void OnReward()
+    {
+        transform.parent.gameObject.SetActive(false);
+    }
+}

@@ -1,0 +1,15 @@
+// Master data (Excel-importer asset); its data is Resources/MasterData/constantParam.json.
+using UnityEngine;
+using System.Collections.Generic;
+
+public class Entity_constantParam : ScriptableObject
+{
+	public List<Param> param = new List<Param>();
+
+	[System.SerializableAttribute]
+	public class Param
+	{
+		public string name;
+		public float value;
+	}
+}

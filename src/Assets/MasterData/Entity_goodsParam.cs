@@ -1,0 +1,16 @@
+// Master data (Excel-importer asset); its data is Resources/MasterData/goodsParam.json.
+using UnityEngine;
+using System.Collections.Generic;
+
+public class Entity_goodsParam : ScriptableObject
+{
+	public List<Param> param = new List<Param>();
+
+	[System.SerializableAttribute]
+	public class Param
+	{
+		public string name;
+		public string description;
+		public bool fromCustomer;
+	}
+}

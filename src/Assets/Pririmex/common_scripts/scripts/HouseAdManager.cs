@@ -1,0 +1,23 @@
+using UnityEngine;
+
+namespace Pririmex.Ads
+{
+    public class HouseAdManager : MonoBehaviour
+    {
+        private string _adId;
+
+        private string _storeUrl;
+
+        public void setParam(string adId, string storeUrl)
+        {
+            Debug.Log("HouseAd setParam adId = " + adId + " storeUrl = " + storeUrl);
+            _adId = adId;
+            _storeUrl = storeUrl;
+        }
+
+        public void OnClick()
+        {
+            Application.OpenURL(_storeUrl);
+        }
+    }
+}

@@ -1,0 +1,4 @@
+public static class TemplateFontParameter
+{
+    public enum ColorType { Orange, Red };
+}

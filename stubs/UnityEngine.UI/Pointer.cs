@@ -1,0 +1,66 @@
+// Stand-in for the player's pointer input (Unity can't be had here): taps and drags on UI objects, for the host and tests.
+using System;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace UnityEngine.StandIn
+{
+    public static class Pointer
+    {
+        // A tap on go: PointerDown, PointerUp, PointerClick to the handlers on go (or its nearest parent that has them),
+        // as Unity's input module does. A Button fires onClick only when active and interactable. True if anything handled it.
+        public static bool Tap(GameObject go)
+        {
+            if (!Hit(go)) return false;
+            PointerEventData data = new PointerEventData { pointerPress = go, position = go.transform.position, button = PointerEventData.InputButton.Left };
+            bool handled = false;
+            handled |= Send<IPointerDownHandler>(go, data, EventTriggerType.PointerDown, h => h.OnPointerDown(data));
+            handled |= Send<IPointerUpHandler>(go, data, EventTriggerType.PointerUp, h => h.OnPointerUp(data));
+            handled |= Send<IPointerClickHandler>(go, data, EventTriggerType.PointerClick, h => h.OnPointerClick(data));
+            return handled;
+        }
+
+        // A drag on go by delta: BeginDrag, Drag, EndDrag to the drag handlers on go (or its nearest parent that has them).
+        public static bool Drag(GameObject go, Vector2 delta)
+        {
+            if (!Hit(go)) return false;
+            PointerEventData data = new PointerEventData { pointerPress = go, pointerDrag = go, position = go.transform.position, delta = delta, button = PointerEventData.InputButton.Left };
+            bool handled = false;
+            handled |= Send<IBeginDragHandler>(go, data, EventTriggerType.BeginDrag, h => h.OnBeginDrag(data));
+            data.position += delta;
+            handled |= Send<IDragHandler>(go, data, EventTriggerType.Drag, h => h.OnDrag(data));
+            handled |= Send<IEndDragHandler>(go, data, EventTriggerType.EndDrag, h => h.OnEndDrag(data));
+            return handled;
+        }
+
+        // The raycast reaches go when it is active and has no graphic, or a graphic that is a raycast target.
+        static bool Hit(GameObject go)
+        {
+            if (go == null || !go.activeInHierarchy) return false;
+            Graphic[] graphics = go.GetComponents<Graphic>();
+            if (graphics.Length == 0) return true;
+            foreach (Graphic g in graphics)
+                if (g.isActiveAndEnabled && g.raycastTarget) return true;
+            return false;
+        }
+
+        static bool Send<T>(GameObject go, PointerEventData data, EventTriggerType id, Action<T> call) where T : class
+        {
+            for (Transform t = go.transform; t != null; t = t.parent)
+            {
+                bool found = false, handled = false;
+                foreach (Component c in t.gameObject.GetComponents<Component>())
+                {
+                    if (!(c is T h)) continue;
+                    if (c is Behaviour b && !b.isActiveAndEnabled) continue;
+                    found = true;
+                    if (c is Button button) handled |= button.Press();
+                    else if (c is EventTrigger trigger) handled |= trigger.Execute(id, data);
+                    else { call(h); handled = true; }
+                }
+                if (found) return handled;
+            }
+            return false;
+        }
+    }
+}

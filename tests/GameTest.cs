@@ -1,0 +1,19 @@
+using System.IO;
+using Host;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    // Each test starts the game as the host does, with its own save file.
+    public abstract class GameTest
+    {
+        protected readonly string prefs = Path.Combine(Path.GetTempPath(), "oitoku-test-" + System.Guid.NewGuid().ToString("N") + ".json");
+
+        protected Game Start(bool debug = false, string scene = "main")
+        {
+            return Game.Start(scene, debug, prefs);
+        }
+    }
+}
