@@ -85,7 +85,7 @@ namespace Host
             string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
             if (w.Length == 0) return "";
             float Num(int i) => float.Parse(w[i], CultureInfo.InvariantCulture);
-            string rest = w.Length > 1 ? line.Trim().Substring(w[0].Length).Trim() : "";
+            string rest = w.Length > 1 ? line.TrimStart().Substring(w[0].Length).TrimStart().TrimEnd('\r', '\n') : "";
             switch (w[0])
             {
                 case "tap": Tap(rest); break;

@@ -28,9 +28,10 @@ namespace Host
             Scene.Obj("Canvas-help").SetActive(true);
         }
 
-        static Text Txt(string path) { return Scene.Add<Text>(path); }
-        static Image Img(string path) { return Scene.Add<Image>(path); }
-        static Button Btn(string path) { Scene.Add<Image>(path); return Scene.Add<Button>(path); }
+        // UI objects sit on a RectTransform, as in Unity.
+        static Text Txt(string path) { Scene.Add<RectTransform>(path); return Scene.Add<Text>(path); }
+        static Image Img(string path) { Scene.Add<RectTransform>(path); return Scene.Add<Image>(path); }
+        static Button Btn(string path) { Img(path); return Scene.Add<Button>(path); }
 
         static void BuildInformation()
         {
@@ -71,8 +72,12 @@ namespace Host
             view.customerStar = new GameObject[5];
             for (int i = 0; i < 5; i++)
             {
-                view.gachaStar[i] = Img(doc + "SECTION_gacha/SECTION_star/IMAGE_star0" + (i + 1)).gameObject;
-                view.customerStar[i] = Img(doc + "SECTION_customer/SECTION_star/IMAGE_star0" + (i + 1)).gameObject;
+                Image star = Img(doc + "SECTION_gacha/SECTION_star/IMAGE_star0" + (i + 1));
+                star.sprite = Scene.Sprite("icon_star");
+                view.gachaStar[i] = star.gameObject;
+                star = Img(doc + "SECTION_customer/SECTION_star/IMAGE_star0" + (i + 1));
+                star.sprite = Scene.Sprite("icon_star");
+                view.customerStar[i] = star.gameObject;
             }
             view.refGachaMonthText = new Text[2];
             for (int i = 0; i < 2; i++) view.refGachaMonthText[i] = Txt(doc + "SECTION_gacha/TEXT_month0" + (i + 1) + "/text_month0" + (i + 1));
@@ -295,6 +300,7 @@ namespace Host
             manager.workAchievement = achievement;
             manager.workMenu = Scene.Add<Canvas>("Canvas-work");
             telephoneAnim phone = Scene.Add<telephoneAnim>("Game/telephonAnim");
+            Scene.Add<Canvas>("Game/telephonAnim"); // a Button is pressed only under a Canvas
             phone.refPhone = Btn("Game/telephonAnim/BUTTON_telephone").gameObject;
             phone.refPhone.GetComponent<Image>().sprite = Scene.Sprite("telephone");
             manager.refTelephone = phone.gameObject;

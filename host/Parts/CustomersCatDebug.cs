@@ -9,6 +9,8 @@ namespace Host
     {
         public static void Build()
         {
+            // The weighted draw that customerManager and catManager (and bookManager, workManager) use.
+            Scene.Add<RandomEntry>("RandomEntry");
             BuildCustomers();
             BuildCat();
             BuildEffects();

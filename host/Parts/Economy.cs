@@ -11,6 +11,8 @@ namespace Host
         public static void Build()
         {
             Scene.Add<constantParam>("constantParam");
+            // the price colours of the facility and strategy lists (Orange, Red: the class's defaults)
+            Scene.Add<TemplateFontReference>("TemplateFontReference");
 
             // GameManager
             GameManager gm = Scene.Add<GameManager>("GameManager");
@@ -44,7 +46,9 @@ namespace Host
             {
                 global.iconList[i].refIcon = Btn("Canvas-global/DocumentRoot/" + icons[i]);
                 global.iconList[i].activateCanvas = Scene.Add<Canvas>(menus[i]);
-                global.iconList[i].newMark = Scene.Obj("Canvas-global/DocumentRoot/" + icons[i] + "/IMAGE_new");
+                Image newMark = Scene.Add<Image>("Canvas-global/DocumentRoot/" + icons[i] + "/IMAGE_new");
+                newMark.sprite = Scene.Sprite("icon_new");
+                global.iconList[i].newMark = newMark.gameObject;
             }
 
             BuildFacility();
@@ -52,7 +56,7 @@ namespace Host
             BuildStock();
             BuildFever();
 
-            foreach (string menu in new[] { "Canvas-stock", "Canvas-facility", "Canvas-gacha", "Canvas-book", "Canvas-shop", "Canvas-fever", "Canvas-review" })
+            foreach (string menu in new[] { "Canvas-stock", "Canvas-facility", "Canvas-shop", "Canvas-fever", "Canvas-review" })
                 Scene.Obj(menu).SetActive(false);
         }
 
@@ -79,6 +83,7 @@ namespace Host
             GameObject coin = Scene.Prefab(name);
             CoinMove move = coin.AddComponent<CoinMove>();
             move.image = coin.AddComponent<Image>();
+            move.image.sprite = Scene.Sprite(name);
             move.goalObjectName = goal;
             move.finish = new UnityEvent();
             if (kind == 0) move.finish.AddPersistentListener(move.AddCoin);
@@ -169,18 +174,14 @@ namespace Host
             string[] sections = { "SECTION_rainbowBall", "SECTION_beckoningCat", "SECTION_sevenLukyGots" };
             view.refLight = new GameObject[3];
             view.refPriceText = new Text[3];
-            Text[] labels = new Text[3];
             for (int i = 0; i < 3; i++)
             {
                 string n = (i + 1).ToString("D2");
                 Scene.Add<Image>(root + sections[i] + "/SECTION_bought" + n);
                 Btn(root + sections[i] + "/BUTTON_buy" + n);
-                labels[i] = Scene.Add<Text>(root + sections[i] + "/BUTTON_buy" + n + "/text_buy" + n);
-                labels[i].text = "IAP_BUY";
                 view.refPriceText[i] = Scene.Add<Text>(root + sections[i] + "/TEXT_price" + n + "/text_price" + n);
                 view.refLight[i] = Scene.Add<Image>(root + "IMAGE_light" + n).gameObject;
             }
-            Scene.Add<localizedText>("Canvas-shop/DocumentRoot").textList = labels;
             Btn(root + "BUTTON_rule");
             Btn(root + "BUTTON_specificCommercial ");
             Btn(root + "BUTTON_restora");
@@ -198,7 +199,7 @@ namespace Host
             stock.refMainStockSlider = Scene.Add<Slider>("Canvas-main_front/DocumentRoot/SECTION_stock/HSLIDER_stock");
             stock.refMainStockTimeText = Scene.Add<Text>("Canvas-main_front/DocumentRoot/SECTION_stock/TEXT_stockTime/text_stockTime");
 
-            // the goods on the shelves: the plain shelf (4 images), then shelves that come with a facility
+            // the goods on the shelves (shown when a stock starts): the plain shelf (4 images), then shelves that come with a facility
             int[] facility = { -1, 0, 5 };
             int[] count = { 4, 2, 2 };
             stock.stockObjList = new stockManager.StockObj[facility.Length];
@@ -208,7 +209,13 @@ namespace Host
                 stock.stockObjList[i].stockImage = new Image[count[i]];
                 stock.stockObjList[i].isFade = new bool[count[i]];
                 for (int j = 0; j < count[i]; j++)
-                    stock.stockObjList[i].stockImage[j] = Scene.Add<Image>("Canvas-stockShelf/SECTION_shelf" + i.ToString("D2") + "/IMAGE_stock" + (j + 1).ToString("D2"));
+                {
+                    Image image = Scene.Add<Image>("Canvas-stockShelf/SECTION_shelf" + i.ToString("D2") + "/IMAGE_stock" + (j + 1).ToString("D2"));
+                    image.sprite = Scene.Sprite("stock" + i.ToString("D2") + "_" + (j + 1).ToString("D2"));
+                    stock.stockObjList[i].stockImage[j] = image;
+                    image.gameObject.SetActive(false);
+                }
+                Scene.Obj("Canvas-stockShelf/SECTION_shelf" + i.ToString("D2")).SetActive(false);
             }
             Scene.Add<Canvas>("Canvas-stockShelf");
 

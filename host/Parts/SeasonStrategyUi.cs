@@ -57,8 +57,7 @@ namespace Host
             clear.textUI = Scene.Add<Text>("Canvas-Debug/DebugLog/TEXT_log");
             Btn("Canvas-Debug/DebugLog/BUTTON_clearLog").onClick.AddPersistentListener(clear.ClearLog);
 
-            foreach (string menu in new[] { "Canvas-rainbowBall", "Canvas-timeWarp", "Canvas-strategy", "Canvas-option", "Canvas-review",
-                                            "Canvas-screenShot", "Canvas-quitGame", "Canvas-work", "Canvas-help", "Canvas-gacha" })
+            foreach (string menu in new[] { "Canvas-rainbowBall", "Canvas-timeWarp", "Canvas-strategy", "Canvas-option", "Canvas-review", "Canvas-screenShot", "Canvas-quitGame" })
                 Scene.Obj(menu).SetActive(false);
         }
 
@@ -153,7 +152,7 @@ namespace Host
             for (int i = 0; i < 4; i++)
             {
                 GameObject group = Scene.Obj("Canvas-seasonTransition/GROUP_" + names[i]);
-                for (int c = 0; c < 6; c++) Scene.Add<Image>(group, "image_" + names[i] + (c + 1).ToString("D2"));
+                for (int c = 0; c < 6; c++) Scene.Add<Image>(group, "image_" + names[i] + (c + 1).ToString("D2")).sprite = Scene.Sprite("transition_" + names[i]);
                 transition.seasonGrpObj[i] = group;
             }
             transition.time = 4.93f;
@@ -198,13 +197,18 @@ namespace Host
             const string warp = "Canvas-timeWarp/DocumentRoot/";
             Scene.Add<popupTimeWarpObserver>("Canvas-timeWarp/ViewObserver");
             Btn(warp + "BUTTON_back");
+            Text[] labels = new Text[12];
             for (int i = 0; i < 12; i++)
             {
                 string m = (i + 1).ToString("D2");
                 Scene.Add<Image>(warp + "SECTION_" + m + "/IMAGE_now" + m);
                 Scene.Add<Image>(warp + "SECTION_" + m + "/SECTION_select" + m);
                 Btn(warp + "SECTION_" + m + "/BUTTON_" + m);
+                // the month names are localize keys that localizedText replaces when the popup first opens
+                labels[i] = Scene.Add<Text>(warp + "SECTION_" + m + "/BUTTON_" + m + "/text_" + m);
+                labels[i].text = "STR_MONTH" + (i + 1);
             }
+            Scene.Add<localizedText>("Canvas-timeWarp/DocumentRoot").textList = labels;
             Btn(warp + "BUTTON_use");
         }
 

@@ -277,7 +277,6 @@ namespace UnityEngine
             var go = new GameObject(src.name, true);
             go.m_Active = src.m_Active;
             go.tag = src.tag;
-            go.layer = src.layer;
             map[src] = go;
             var st = src.transform;
             Transform dt = st is RectTransform ? ReplaceTransform(go) : go.transform;
@@ -600,7 +599,6 @@ namespace UnityEngine
                 LoadNow(p.name);
                 p.op.m_Progress = 1f;
                 p.op.m_IsDone = true;
-                p.op.InvokeCompleted();
             }
         }
 

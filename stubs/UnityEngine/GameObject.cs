@@ -38,8 +38,6 @@ namespace UnityEngine
             }
         }
         internal bool IsLive => !m_IsAsset && !m_Destroyed;
-        public bool isStatic { get; set; }
-        public int layer { get; set; }
         public string tag { get => m_Tag; set => m_Tag = value ?? "Untagged"; }
         public bool CompareTag(string tag) => m_Tag == tag;
         public Scene scene => new Scene(m_Scene);
@@ -60,31 +58,12 @@ namespace UnityEngine
             foreach (var c in m_Components) if (!c.m_Destroyed && type.IsInstanceOfType(c)) return c;
             return null;
         }
-        public Component GetComponent(string type)
-        {
-            foreach (var c in m_Components) if (!c.m_Destroyed && c.GetType().Name == type) return c;
-            return null;
-        }
-        public bool TryGetComponent<T>(out T component) { component = GetComponent<T>(); return component != null; }
         public T[] GetComponents<T>() { var l = new List<T>(); Collect(this, typeof(T), l, false, true); return l.ToArray(); }
-        public Component[] GetComponents(Type type) { var l = new List<Component>(); Collect(this, type, l, false, true); return l.ToArray(); }
         public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
         public T GetComponentInChildren<T>(bool includeInactive)
         {
             var l = new List<T>(); Collect(this, typeof(T), l, true, includeInactive);
             return l.Count > 0 ? l[0] : default;
-        }
-        public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { var l = new List<T>(); Collect(this, typeof(T), l, true, includeInactive); return l.ToArray(); }
-        public T GetComponentInParent<T>()
-        {
-            for (var t = transform; !ReferenceEquals(t, null); t = t.m_Parent)
-            {
-                if (!t.m_GameObject.activeInHierarchy) continue;
-                var c = t.m_GameObject.GetComponent(typeof(T));
-                if (c != null) return (T)(object)c;
-            }
-            return default;
         }
         static void Collect<T>(GameObject go, Type type, List<T> into, bool children, bool includeInactive)
         {
@@ -97,15 +76,8 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
         public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
         public void SendMessage(string methodName, object value, SendMessageOptions options) => Engine.SendMessage(this, methodName, value, options);
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            Engine.SendMessage(this, methodName, parameter, SendMessageOptions.DontRequireReceiver);
-            foreach (var ch in transform.m_Children.ToArray()) ch.m_GameObject.BroadcastMessage(methodName, parameter, options);
-        }
 
         public static GameObject Find(string name) => Engine.Find(name);
-        public static GameObject FindWithTag(string tag) { var a = FindGameObjectsWithTag(tag); return a.Length > 0 ? a[0] : null; }
-        public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
             var l = new List<GameObject>();

@@ -21,7 +21,6 @@ namespace UnityEngine
             set { if (this is Component c && !ReferenceEquals(c.m_GameObject, null)) c.m_GameObject.name = value; else m_Name = value ?? ""; }
         }
         public HideFlags hideFlags { get; set; }
-        public int GetInstanceID() => m_InstanceID;
 
         internal static bool IsNull(Object o) => ReferenceEquals(o, null) || o.m_Destroyed;
         public static implicit operator bool(Object o) => !IsNull(o);
@@ -42,6 +41,7 @@ namespace UnityEngine
         public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) => Engine.DestroyNow(obj);
         public static void DestroyObject(Object obj) => Engine.Destroy(obj, 0f);
         public static void DestroyObject(Object obj, float t) => Engine.Destroy(obj, t);
+
         public static void DontDestroyOnLoad(Object target) { }
 
         public static Object Instantiate(Object original) => Engine.Clone(original, null, false, false, default, default);
@@ -61,8 +61,6 @@ namespace UnityEngine
             return null;
         }
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
-        public static Object[] FindObjectsOfType(Type type) => Engine.FindObjects(type).ToArray();
-        public static T[] FindObjectsOfType<T>() where T : Object => Engine.FindObjects(typeof(T)).ConvertAll(o => (T)o).ToArray();
     }
 
     public class ScriptableObject : Object
@@ -74,7 +72,6 @@ namespace UnityEngine
             Engine.Call(so, "OnEnable", null);
             return so;
         }
-        public static ScriptableObject CreateInstance(string className) => CreateInstance(Engine.FindType(className));
         public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
     }
 }

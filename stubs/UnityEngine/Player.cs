@@ -36,7 +36,6 @@ namespace UnityEngine.StandIn
         }
 
         public static void Frame(float dt) => Engine.Frame(dt);
-        public static void Frame() => Engine.Frame(Step);
 
         public static void Run(float seconds, float step)
         {

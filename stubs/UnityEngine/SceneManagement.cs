@@ -13,17 +13,8 @@ namespace UnityEngine.SceneManagement
         readonly string m_Name;
         internal Scene(string name) { m_Name = name; }
         public string name => m_Name ?? "";
-        public string path => "Assets/Scenes/" + name + ".unity";
-        public int buildIndex => -1;
         public bool isLoaded => IsValid();
         public bool IsValid() => m_Name != null && Engine.s_LoadedScenes.Contains(m_Name);
-        public int rootCount => GetRootGameObjects().Length;
-        public GameObject[] GetRootGameObjects()
-        {
-            var l = new List<GameObject>();
-            foreach (var r in Engine.s_Roots) if (r.m_Scene == m_Name && !r.m_Destroyed) l.Add(r);
-            return l.ToArray();
-        }
         public static bool operator ==(Scene a, Scene b) => a.m_Name == b.m_Name;
         public static bool operator !=(Scene a, Scene b) => a.m_Name != b.m_Name;
         public bool Equals(Scene o) => m_Name == o.m_Name;
@@ -33,11 +24,8 @@ namespace UnityEngine.SceneManagement
 
     public static class SceneManager
     {
-        public static int sceneCount => Engine.s_LoadedScenes.Count;
         public static Scene GetActiveScene() => new Scene(Engine.s_ActiveScene);
-        public static bool SetActiveScene(Scene scene) { if (!scene.IsValid()) return false; Engine.s_ActiveScene = scene.name; return true; }
         public static Scene GetSceneByName(string name) => Engine.s_LoadedScenes.Contains(name) ? new Scene(name) : default;
-        public static Scene GetSceneAt(int index) => new Scene(Engine.s_LoadedScenes[index]);
 
         public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);
         public static void LoadScene(string sceneName, LoadSceneMode mode) => LoadSceneAsync(sceneName, mode);
@@ -59,12 +47,6 @@ namespace UnityEngine.SceneManagement
             if (!Engine.s_LoadedScenes.Contains(sceneName)) return false;
             Engine.Unload(sceneName);
             return true;
-        }
-        public static bool UnloadScene(Scene scene) => UnloadScene(scene.name);
-        public static AsyncOperation UnloadSceneAsync(string sceneName)
-        {
-            if (!UnloadScene(sceneName)) return null;
-            return new AsyncOperation { m_IsDone = true, m_Progress = 1f };
         }
     }
 }

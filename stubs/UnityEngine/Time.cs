@@ -11,14 +11,7 @@ namespace UnityEngine
         internal static void Reset() { s_Time = s_UnscaledTime = 0; s_Delta = s_UnscaledDelta = 0; s_TimeScale = 1f; s_FrameCount = 0; }
 
         public static float time => (float)s_Time;
-        public static float timeSinceLevelLoad => (float)s_Time;
         public static float deltaTime => s_Delta;
-        public static float smoothDeltaTime => s_Delta;
-        public static float unscaledTime => (float)s_UnscaledTime;
-        public static float unscaledDeltaTime => s_UnscaledDelta;
-        public static float realtimeSinceStartup => (float)s_UnscaledTime;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float maximumDeltaTime { get; set; } = 0.3333333f;
         public static int frameCount => s_FrameCount;
         public static float timeScale { get => s_TimeScale; set => s_TimeScale = value < 0 ? 0 : value; }
     }
@@ -35,15 +28,8 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) => button == 0 && (s_MouseHeld || s_MouseDown);
         public static bool GetMouseButtonDown(int button) => button == 0 && s_MouseDown;
         public static bool GetMouseButtonUp(int button) => button == 0 && s_MouseUp;
-        public static bool GetKey(KeyCode key) => key == KeyCode.Mouse0 ? GetMouseButton(0) : s_Keys.Contains(key);
         public static bool GetKeyDown(KeyCode key) => key == KeyCode.Mouse0 ? s_MouseDown : s_Keys.Contains(key);
         public static bool GetKeyUp(KeyCode key) => key == KeyCode.Mouse0 ? s_MouseUp : s_Keys.Contains(key);
-        public static bool anyKey => s_Keys.Count > 0 || GetMouseButton(0);
-        public static bool anyKeyDown => s_Keys.Count > 0 || s_MouseDown;
-        public static int touchCount => 0;
-        public static bool touchSupported => false;
-        public static bool multiTouchEnabled { get; set; }
-        public static float GetAxis(string axisName) => 0f;
     }
 
     public enum KeyCode

@@ -15,8 +15,6 @@ namespace UnityEngine
         internal Quaternion m_LocalRotation = Quaternion.identity;
         internal Vector3 m_LocalScale = Vector3.one;
 
-        public bool hasChanged { get; set; }
-
         public Vector3 localPosition { get => m_LocalPosition; set => m_LocalPosition = value; }
         public Quaternion localRotation { get => m_LocalRotation; set => m_LocalRotation = value; }
         public Vector3 localScale { get => m_LocalScale; set => m_LocalScale = value; }
@@ -34,16 +32,12 @@ namespace UnityEngine
         }
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 lossyScale => ReferenceEquals(m_Parent, null) ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale);
-        public Vector3 right => rotation * Vector3.right;
-        public Vector3 up => rotation * Vector3.up;
-        public Vector3 forward => rotation * Vector3.forward;
 
         public Vector3 TransformPoint(Vector3 p)
         {
             var v = m_LocalPosition + m_LocalRotation * Vector3.Scale(m_LocalScale, p);
             return ReferenceEquals(m_Parent, null) ? v : m_Parent.TransformPoint(v);
         }
-        public Vector3 TransformPoint(float x, float y, float z) => TransformPoint(new Vector3(x, y, z));
         public Vector3 InverseTransformPoint(Vector3 p)
         {
             var v = ReferenceEquals(m_Parent, null) ? p : m_Parent.InverseTransformPoint(p);
@@ -53,7 +47,6 @@ namespace UnityEngine
         static float Div(float a, float b) => b == 0 ? 0 : a / b;
         public Vector3 TransformDirection(Vector3 d) => rotation * d;
         public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
-        public Vector3 TransformVector(Vector3 v) => TransformPoint(v) - TransformPoint(Vector3.zero);
 
         public void Rotate(Vector3 eulers) => Rotate(eulers, Space.Self);
         public void Rotate(Vector3 eulers, Space relativeTo)
@@ -63,7 +56,6 @@ namespace UnityEngine
             else rotation = q * rotation;
         }
         public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z), Space.Self);
-        public void Rotate(float x, float y, float z, Space relativeTo) => Rotate(new Vector3(x, y, z), relativeTo);
         public void Rotate(Vector3 axis, float angle) => Rotate(axis, angle, Space.Self);
         public void Rotate(Vector3 axis, float angle, Space relativeTo)
         {
@@ -73,8 +65,6 @@ namespace UnityEngine
         }
         public void Translate(Vector3 translation) => Translate(translation, Space.Self);
         public void Translate(Vector3 translation, Space relativeTo) => position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
-        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z), Space.Self);
-        public void LookAt(Vector3 worldPosition) { }
 
         public Transform parent { get => m_Parent; set => SetParent(value, true); }
         public void SetParent(Transform p) => SetParent(p, true);
@@ -100,32 +90,17 @@ namespace UnityEngine
             }
             return t;
         }
-        public Transform FindChild(string n) => Find(n);
         public bool IsChildOf(Transform p)
         {
             for (var t = this; !ReferenceEquals(t, null); t = t.m_Parent) if (ReferenceEquals(t, p)) return true;
             return false;
         }
-        public void DetachChildren() { foreach (var c in m_Children.ToArray()) c.SetParent(null); }
-        List<Transform> Siblings => ReferenceEquals(m_Parent, null) ? null : m_Parent.m_Children;
-        public int GetSiblingIndex() => Siblings?.IndexOf(this) ?? Engine.s_Roots.IndexOf(m_GameObject);
-        public void SetSiblingIndex(int index)
-        {
-            var s = Siblings;
-            if (s == null) return;
-            s.Remove(this);
-            s.Insert(Math.Max(0, Math.Min(index, s.Count)), this);
-        }
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
 
         public IEnumerator GetEnumerator() => m_Children.ToArray().GetEnumerator();
     }
 
     public sealed class RectTransform : Transform
     {
-        public Vector2 anchorMin = new Vector2(0.5f, 0.5f);
-        public Vector2 anchorMax = new Vector2(0.5f, 0.5f);
         public Vector2 pivot = new Vector2(0.5f, 0.5f);
         public Vector2 sizeDelta = new Vector2(100, 100);
 
@@ -135,15 +110,7 @@ namespace UnityEngine
             get => new Vector2(m_LocalPosition.x, m_LocalPosition.y);
             set => m_LocalPosition = new Vector3(value.x, value.y, m_LocalPosition.z);
         }
-        public Vector3 anchoredPosition3D
-        {
-            get => m_LocalPosition;
-            set => m_LocalPosition = value;
-        }
         public Rect rect => new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y);
-        public Vector2 offsetMin { get => anchoredPosition - Vector2.Scale(sizeDelta, pivot); set { } }
-        public Vector2 offsetMax { get => anchoredPosition + Vector2.Scale(sizeDelta, Vector2.one - pivot); set { } }
-        public void SetSizeWithCurrentAnchors(Axis axis, float size) { if (axis == Axis.Horizontal) sizeDelta.x = size; else sizeDelta.y = size; }
         public void GetLocalCorners(Vector3[] corners)
         {
             var r = rect;
@@ -162,7 +129,6 @@ namespace UnityEngine
                 corners[i] = t.TransformPoint(corners[i]);
             }
         }
-        public enum Axis { Horizontal = 0, Vertical = 1 }
     }
 
     public class UnityException : Exception
