@@ -26,6 +26,8 @@ namespace Host
             Player.DebugBuild = debug;
             Player.QuitRequested = false;
             Player.Reset();
+            // A new start is a new process: IAPManager's static store controller is empty again, so its Awake initializes the store.
+            foreach (string f in new[] { "m_StoreController", "m_StoreExtensionProvider" }) typeof(IAPManager).GetField(f, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             Player.SceneBuilders["HouseAd"] = SdkGlue.BuildHouseAd;
             RunInitializers(RuntimeInitializeLoadType.BeforeSceneLoad);
             Player.BeginScene(scene);
@@ -212,23 +214,38 @@ namespace Host
 
         static void Describe(Transform t, string path, StringBuilder sb, bool activeOnly)
         {
+            if (activeOnly && t.GetComponent<CanvasGroup>() is CanvasGroup g && g.enabled && g.alpha <= 0f) return;
+            int start = sb.Length;
             string hidden = t.gameObject.activeInHierarchy ? "" : " (hidden)";
             Text text = t.GetComponent<Text>();
             if (text != null && text.enabled && !string.IsNullOrEmpty(text.text)) sb.AppendLine("  " + path + ": \"" + text.text.Replace("\n", "\\n") + "\"" + hidden);
             Button button = t.GetComponent<Button>();
             if (button != null && button.enabled) sb.AppendLine("  [" + path + "]" + (button.interactable ? "" : " (can't press)") + hidden);
             Image image = t.GetComponent<Image>();
-            if (image != null && image.enabled && image.sprite != null) sb.AppendLine("  " + path + " <" + image.sprite.name + ">" + hidden);
+            if (image != null && image.enabled && image.sprite != null && (image.color.a > 0f || !activeOnly)) sb.AppendLine("  " + path + " <" + image.sprite.name + ">" + hidden);
             SpriteRenderer sprite = t.GetComponent<SpriteRenderer>();
             if (sprite != null && sprite.enabled && sprite.sprite != null) sb.AppendLine("  " + path + " <" + sprite.sprite.name + ">" + hidden);
             Slider slider = t.GetComponent<Slider>();
             if (slider != null) sb.AppendLine("  " + path + " slider " + slider.value.ToString("0.###", CultureInfo.InvariantCulture) + hidden);
+            if (activeOnly && OffScreen(t)) sb.Length = start; // a container may sit off the screen while its children are on it
             for (int i = 0; i < t.childCount; i++)
             {
                 Transform c = t.GetChild(i);
                 if (activeOnly && !c.gameObject.activeSelf) continue;
                 Describe(c, path + "/" + c.name, sb, activeOnly);
             }
+        }
+
+        // Outside the screen (as the book's other pages, 640 apart): not seen. The shop's two sides stand in the world,
+        // seen from the camera; the menus stand on the screen, seen from their canvas.
+        static readonly string[] World = { "Game", "Canvas-customer", "Canvas-cat" };
+
+        static bool OffScreen(Transform t)
+        {
+            Transform root = t.root;
+            Vector3 origin = World.Contains(root.name) && Camera.main != null ? Camera.main.transform.position : root.position;
+            Vector3 p = t.position - origin;
+            return Math.Abs(p.x) > UnityEngine.Screen.width / 2f || Math.Abs(p.y) > UnityEngine.Screen.height / 2f;
         }
 
         // Writes to the console (when echoing) and keeps what the game printed.

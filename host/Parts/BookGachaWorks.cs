@@ -135,6 +135,7 @@ namespace Host
                 view.newIconList[i] = mark.gameObject;
             }
 
+            Scene.Add<RectTransform>(doc + "SCROLLBAR_page").sizeDelta = new Vector2(608, 20); // a drag of 32 turns a page
             view.refScrollBar = Scene.Add<Scrollbar>(doc + "SCROLLBAR_page").gameObject;
             view.collectionRateText = Txt(doc + "TEXT_collectionRate/text_collectionRate");
             Image complete = Img(doc + "IMAGE_complete");

@@ -74,6 +74,7 @@ namespace Host
         {
             GameObject go = Scene.Obj(path);
             go.transform.position = new Vector3(x, y, 0f);
+            Comp<SpriteRenderer>(go).sprite = Scene.Sprite(go.name);
             return go;
         }
 
@@ -118,9 +119,15 @@ namespace Host
             Scene.Add<Canvas>("Canvas-facility");
             facilityMenuViewObserver view = Scene.Add<facilityMenuViewObserver>("Canvas-facility/viewObserver");
             Btn(root + "BUTTON_back");
-            Scene.Add<RectTransform>(root + "HSCROLL_list/VIEWPORT/CONTENT");
+            // the list scrolls in steps of a node (195) and its spacing (14); the view shows 615 from the content's left edge (pivot) at -307.5
+            ScrollRect scroll = Scene.Add<ScrollRect>(root + "HSCROLL_list");
+            scroll.content = Scene.Add<RectTransform>(root + "HSCROLL_list/VIEWPORT/CONTENT");
+            scroll.content.pivot = new Vector2(0f, 0.5f);
+            scroll.content.anchoredPosition = new Vector2(-307.5f, 0f);
+            scroll.viewport = Scene.Add<RectTransform>(root + "HSCROLL_list/VIEWPORT");
+            scroll.viewport.sizeDelta = new Vector2(615f, 300f);
             Scene.Add<HorizontalLayoutGroup>(root + "HSCROLL_list/VIEWPORT/CONTENT");
-            Scene.Add<Scrollbar>(root + "HSCROLL_list/HBAR");
+            scroll.horizontalScrollbar = Scene.Add<Scrollbar>(root + "HSCROLL_list/HBAR");
             Btn(root + "BUTTON_arrowRight");
             Scene.Add<Image>(root + "BUTTON_arrowRight/btn_arrow");
             Btn(root + "BUTTON_arrowLeft");
@@ -131,6 +138,7 @@ namespace Host
 
             GameObject node = Scene.Obj(root + "HSCROLL_list/VIEWPORT/CONTENT/NODE_facility");
             view.refNode = Comp<RectTransform>(node);
+            view.refNode.sizeDelta = new Vector2(195f, 300f);
             Scene.Add<Text>(node, "TEXT_captionList/text_captionList");
             Scene.Add<Text>(node, "SECTION_coin/TEXT_coinNumber/text_coinNumber");
             Scene.Add<Text>(node, "TEXT_listInfo/text_listInfo");
@@ -138,8 +146,8 @@ namespace Host
             Scene.Add<Image>(node, "IMAGE_listBG/image_listBG01");
             Scene.Add<Image>(node, "IMAGE_facility/image_facility01");
             Btn(node, "BUTTON_buy");
-            Scene.Add<Image>(node, "IMAGE_bought");
-            Scene.Add<Image>(node, "IMAGE_ButtonGrayOut");
+            Scene.Add<Image>(node, "IMAGE_bought").sprite = Scene.Sprite("facility_bought");
+            Scene.Add<Image>(node, "IMAGE_ButtonGrayOut").sprite = Scene.Sprite("facility_grayOut");
 
             view.refReverseArrow = Scene.Obj(root + "BUTTON_arrowLeft/btn_arrow");
             view.refMoneyText = Scene.Add<Text>(root + "SECTION_coin/TEXT_coinNumber/text_coinNumber");
@@ -229,7 +237,7 @@ namespace Host
             {
                 string n = (i + 1).ToString("D2");
                 Btn(root + "BUTTON_start" + n);
-                Scene.Add<Image>(root + "SECTION_execute" + n);
+                Scene.Add<Image>(root + "SECTION_execute" + n).sprite = Scene.Sprite("stock_execute");
                 view.refLight[i] = Scene.Add<Image>(root + "IMAGE_light" + n).gameObject;
             }
             view.strategyPopup = Btn(root + "BUTTON_strategy");

@@ -227,9 +227,10 @@ namespace Host
             Scene.Add<Text>(node, "TEXT_listCaption/TEXT_coinNumber/text_coinNumber");
             Scene.Add<Text>(node, "TEXT_listInfo/text_listInfo");
             Btn(node, "BUTTON_start");
-            Scene.Add<Image>(node, "BUTTON_execute").gameObject.SetActive(false);
-            Scene.Add<Image>(node, "BUTTON_nomoney");
-            Scene.Add<Image>(node, "IMAGE_recommend/image_recommend");
+            Scene.Add<Image>(node, "BUTTON_execute").sprite = Scene.Sprite("strategy_execute");
+            Scene.Obj(node, "BUTTON_execute").SetActive(false);
+            Scene.Add<Image>(node, "BUTTON_nomoney").sprite = Scene.Sprite("strategy_nomoney");
+            Scene.Add<Image>(node, "IMAGE_recommend/image_recommend").sprite = Scene.Sprite("strategy_recommend");
             view.Spacing = 14;
             view.strategyImageList = new Texture2D[9];
             view.strategyCaptionBGImageList = new Texture2D[9];

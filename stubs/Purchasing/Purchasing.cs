@@ -129,6 +129,7 @@ namespace UnityEngine.Purchasing
         // Initializes at once: OnInitialized with every configured product, priced, available, without a receipt.
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
+            if (UnityEngine.StandIn.StandInStore.Down) { UnityEngine.StandIn.StandInStore.current = null; listener.OnInitializeFailed(InitializationFailureReason.PurchasingUnavailable); return; }
             var products = builder.products.Select(d => new Product
             {
                 definition = d,
@@ -211,6 +212,7 @@ namespace UnityEngine.StandIn
     public static class StandInStore
     {
         public static string Price = "¥120";   // localizedPriceString of every product
+        public static bool Down;               // a test's own call: the store can't be reached, so initializing fails
         internal static Store current;
 
         // The store takes payment for productId: ProcessPurchase with the product carrying `receipt`.

@@ -73,8 +73,11 @@ namespace UnityEngine.UI
         public virtual void OnPointerClick(PointerEventData eventData) { Press(); }
     }
 
-    public class Slider : Selectable
+    public class Slider : Selectable, IDragHandler
     {
+        // A drag moves the value by the dragged share of the slider's width, as the handle follows the finger.
+        public virtual void OnDrag(PointerEventData eventData) { if (interactable) value += eventData.delta.x / ((transform as RectTransform)?.rect.width ?? 100f) * (maxValue - minValue); }
+
         [Serializable]
         public class SliderEvent : UnityEvent<float> { }
 
@@ -105,7 +108,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Scrollbar : Selectable
+    public class Scrollbar : Selectable, IBeginDragHandler, IDragHandler
     {
         [Serializable]
         public class ScrollEvent : UnityEvent<float> { }
@@ -136,6 +139,15 @@ namespace UnityEngine.UI
             m_Value = Mathf.Clamp01(input);
             if (currentValue == value) return;
             if (sendCallback) m_OnValueChanged.Invoke(value);
+        }
+
+        // Stand-in: a drag moves the handle left to right by the pointer's move along the bar's width.
+        public virtual void OnBeginDrag(PointerEventData eventData) { }
+        public virtual void OnDrag(PointerEventData eventData)
+        {
+            RectTransform rt = transform as RectTransform ?? GetComponent<RectTransform>();
+            float track = rt != null ? rt.sizeDelta.x * (1f - m_Size) : 0f;
+            if (IsActive() && IsInteractable() && track > 0f) Set(m_Value + eventData.delta.x / track);
         }
     }
 

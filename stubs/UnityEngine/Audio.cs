@@ -16,8 +16,10 @@ namespace UnityEngine
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = clip != null; }
         public void Stop() { isPlaying = false; }
-        public void PlayOneShot(AudioClip clip) { }
-        public void PlayOneShot(AudioClip clip, float volumeScale) { }
+        public int oneShots { get; private set; }        // stand-in addition: one-shots played, and the last one's clip
+        public AudioClip lastOneShot { get; private set; }
+        public void PlayOneShot(AudioClip clip) { oneShots++; lastOneShot = clip; }
+        public void PlayOneShot(AudioClip clip, float volumeScale) { PlayOneShot(clip); }
     }
 
     // Stand-in addition: turnsOn lists the objects the clip turns on; Play() sets each active.

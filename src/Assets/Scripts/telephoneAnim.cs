@@ -15,6 +15,16 @@ public class telephoneAnim : MonoBehaviour
         refPhone.SetActive(false);
     }
 
+    //オートプレイ中は鳴っている電話に出る
+    void Update()
+    {
+        if (isRinging && Debug.isDebugBuild && debugManager.instance.isAutoPlay && debugManager.instance.canAutoAction() && !menuStatusManager.instance.isOpen())
+        {
+            debugManager.instance.resetActionWait();
+            OnClick();
+        }
+    }
+
     public void Play()
     {
         if (isRinging)

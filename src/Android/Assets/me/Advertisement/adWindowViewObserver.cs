@@ -24,6 +24,17 @@ public class adWindowViewObserver : menuViewObserver
         base.OnDisable();
     }
 
+    //オートプレイ中は動画を見る(見られなければ閉じる)
+    new void Update()
+    {
+        if (Debug.isDebugBuild && debugManager.instance.isAutoPlay && debugManager.instance.canAutoAction())
+        {
+            debugManager.instance.resetActionWait();
+            OnClickWatch();
+            if (transform.parent.gameObject.activeSelf) OnCLickCloseButton();
+        }
+    }
+
     public void SetChar(int charID)
     {
         refCharImage.sprite = charImage[charID];
