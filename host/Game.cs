@@ -137,21 +137,17 @@ namespace Host
             return go;
         }
 
+        // A tap puts the finger down for a frame: objects with a collider get OnMouseOver, then the UI under it gets the tap.
         void Tap(string path)
         {
             GameObject go = Need(path);
             if (go == null) return;
             Vector3 pos = Camera.main != null ? Camera.main.WorldToScreenPoint(go.transform.position) : go.transform.position;
-            if (go.GetComponent<Button>() != null)
-            {
-                if (!Pointer.Tap(go)) Console.WriteLine(path + " can't be pressed");
-            }
-            else if (!Pointer.Tap(go))
-            {
-                Player.SetMouse(pos, true, true, false);
-                Player.Send(go, "OnMouseOver");
-            }
+            Player.SetMouse(pos, true, true, false);
+            bool ui = go.GetComponent<Button>() != null || go.GetComponent<UnityEngine.EventSystems.EventTrigger>() != null;
+            if (!ui) Player.Send(go, "OnMouseOver");
             Player.Frame(Player.Step);
+            if (!Pointer.Tap(go) && ui) Console.WriteLine(path + " can't be pressed");
             Player.SetMouse(pos, false, false, true);
             Player.Frame(Player.Step);
         }
@@ -232,7 +228,9 @@ namespace Host
             {
                 Transform c = t.GetChild(i);
                 if (activeOnly && !c.gameObject.activeSelf) continue;
-                Describe(c, path + "/" + c.name, sb, activeOnly);
+                int same = Enumerable.Range(0, i).Count(k => t.GetChild(k).name == c.name);
+                bool twin = same > 0 || Enumerable.Range(i + 1, t.childCount - i - 1).Any(k => t.GetChild(k).name == c.name);
+                Describe(c, path + "/" + c.name + (twin ? "#" + (same + 1) : ""), sb, activeOnly);
             }
         }
 

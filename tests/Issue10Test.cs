@@ -94,8 +94,8 @@ namespace Tests
             game.Do("tap Canvas-global/DocumentRoot/BUTTON_book");
             string s = game.Do("screen");
             Assert.Equal(12, Count(s, "image_question <"));
-            Assert.Contains(Book + "SECTION_page/NODE_page(Clone)/IMAGE_question06/image_question <customer06>", s);
-            Assert.Equal(1, Count(s, "SECTION_page/NODE_page\\(Clone\\)/IMAGE_new"));
+            Assert.Contains(Book + "SECTION_page/NODE_page(Clone)#1/IMAGE_question06/image_question <customer06>", s);
+            Assert.Equal(1, Count(s, "SECTION_page/NODE_page\\(Clone\\)#\\d+/IMAGE_new"));
             Assert.Contains("IMAGE_new10 <icon_new>", s);
             Assert.Contains(Book + "SECTION_tab/IMAGE_new01 <icon_new>", s);
             Assert.Contains("text_collectionRate: \"1/228\"", s);

@@ -54,6 +54,7 @@ namespace Tests
             string desc = workManager.instance.CreateDescription(taken.index, taken);
             Assert.DoesNotContain("#", desc);
             Assert.Contains("text_contentsInfo: \"" + desc + "\"", offer);
+            for (int i = 0; i < 10 && !Shown("Canvas-information/DocumentRoot/IMAGE_work"); i++) game.Do("wait 1"); // after any toast before it
             Assert.True(Shown("Canvas-information/DocumentRoot/IMAGE_work"));
 
             Ring();

@@ -85,7 +85,7 @@ namespace Tests
         {
             var game = Begin(debug: true);
             game.Do("tap Canvas-Debug/DocumentRoot/BUTTON_debug");
-            Assert.Equal(18, Regex.Matches(game.Do("screen"), "\\[Canvas-Debug/DocumentRoot/ScrollView/Viewport/Content/debugFunction\\(Clone\\)\\]").Count);
+            Assert.Equal(18, Regex.Matches(game.Do("screen"), "\\[Canvas-Debug/DocumentRoot/ScrollView/Viewport/Content/debugFunction\\(Clone\\)#\\d+\\]").Count);
         }
 
         [Fact]

@@ -2,6 +2,8 @@
 using UnityEngine;
 using UnityEngine.UI;
 
+using static Host.Scene;
+
 namespace Host
 {
     public static class BookGachaWorks
@@ -29,9 +31,6 @@ namespace Host
         }
 
         // UI objects sit on a RectTransform, as in Unity.
-        static Text Txt(string path) { Scene.Add<RectTransform>(path); return Scene.Add<Text>(path); }
-        static Image Img(string path) { Scene.Add<RectTransform>(path); return Scene.Add<Image>(path); }
-        static Button Btn(string path) { Img(path); return Scene.Add<Button>(path); }
 
         static void BuildInformation()
         {

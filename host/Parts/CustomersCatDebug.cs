@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
+using static Host.Scene;
+
 namespace Host
 {
     public static class CustomersCatDebug
@@ -17,9 +19,6 @@ namespace Host
             BuildDebug();
         }
 
-        static Text Txt(string path) { return Scene.Add<Text>(path); }
-        static Image Img(string path) { return Scene.Add<Image>(path); }
-        static Button Btn(string path) { Scene.Add<Image>(path); return Scene.Add<Button>(path); }
 
         // The x of a side's base point (BGManager moves the camera there). BGManager reads basePoint[SHOP, ROAD] in its Awake:
         // when no part has set them, the shop side is at x 0 and the road side one screen (640) to the right.

@@ -3,6 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Pririmex;
 
+using static Host.Scene;
+
 namespace Host
 {
     public static class SdkGlue
@@ -121,7 +123,6 @@ namespace Host
             return new Sprite[] { Scene.Sprite(name + "01"), Scene.Sprite(name + "02"), Scene.Sprite(name + "03") };
         }
 
-        static Button Btn(string path) { Scene.Add<Image>(path); return Scene.Add<Button>(path); }
 
         static void BuildDebugTools()
         {

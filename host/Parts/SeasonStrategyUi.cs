@@ -3,6 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 
+using static Host.Scene;
+
 namespace Host
 {
     public static class SeasonStrategyUi
@@ -61,15 +63,6 @@ namespace Host
                 Scene.Obj(menu).SetActive(false);
         }
 
-        // a button is an Image with a Button, as Unity's UI makes it
-        static Button Btn(string path) { Scene.Add<Image>(path); return Scene.Add<Button>(path); }
-        static Button Btn(GameObject parent, string path) { Scene.Add<Image>(parent, path); return Scene.Add<Button>(parent, path); }
-
-        static T Comp<T>(GameObject go) where T : Component
-        {
-            T found = go.GetComponent<T>();
-            return found != null ? found : go.AddComponent<T>();
-        }
 
         static ExecManager.TIME Span(int hour, int min)
         {
