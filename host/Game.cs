@@ -17,6 +17,7 @@ namespace Host
     {
         readonly StringWriter output = new StringWriter();
         int mark;
+        bool paused;
 
         public static Game Start(string scene = "main", bool debug = false, string prefsPath = "playerprefs.json", bool echo = false)
         {
@@ -95,11 +96,11 @@ namespace Host
                 case "swipe": Swipe(Num(1), Num(2), Num(3), Num(4)); break;
                 case "hold": Hold(Num(1)); break;
                 case "key": Player.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true)); Player.Frame(Player.Step); break;
-                case "wait": Player.Run(Num(1), w.Length > 2 ? Num(2) : Player.Step); break;
+                case "wait": if (paused) Away(Num(1)); else Player.Run(Num(1), w.Length > 2 ? Num(2) : Player.Step); break;
                 case "screen": Console.WriteLine(Screen()); break;
                 case "show": Console.WriteLine(Show(rest)); break;
-                case "pause": Player.Pause(true); break;
-                case "resume": Player.Pause(false); Player.Frame(Player.Step); break;
+                case "pause": Player.Pause(paused = true); break;
+                case "resume": Player.Pause(paused = false); Player.Frame(Player.Step); break;
                 case "quit": Player.Quit(); break;
                 default: Console.WriteLine("unknown command: " + w[0]); break;
             }
@@ -107,6 +108,15 @@ namespace Host
             string said = all.Substring(mark);
             mark = all.Length;
             return said;
+        }
+
+        // In the background no frame runs; the phone's clock moves on, as TimeManager finds it when the game comes back.
+        static void Away(float seconds)
+        {
+            TimeManager time = UnityEngine.Object.FindObjectOfType<TimeManager>();
+            string key = time != null ? time.name + "time" : null;
+            if (key == null || !PlayerPrefs.HasKey(key)) return;
+            PlayerPrefs.SetString(key, (long.Parse(PlayerPrefs.GetString(key)) - (long)(seconds * TimeSpan.TicksPerSecond)).ToString());
         }
 
         // Finds an object by its path from a root; a name may end in #N for the N-th (from 1) child of that name.
@@ -137,19 +147,31 @@ namespace Host
             return go;
         }
 
-        // A tap puts the finger down for a frame: objects with a collider get OnMouseOver, then the UI under it gets the tap.
+        // A tap puts the finger down for a frame (objects with a collider get OnMouseOver, the UI its PointerDown) and lifts it
+        // in the next; the UI gets the click at the release. A tap on a place hits the one button or trigger drawn there.
         void Tap(string path)
         {
             GameObject go = Need(path);
             if (go == null) return;
             Vector3 pos = Camera.main != null ? Camera.main.WorldToScreenPoint(go.transform.position) : go.transform.position;
+            GameObject[] drawn = Shown(go.transform).Where(g => g.GetComponent<Selectable>() != null || g.GetComponent<UnityEngine.EventSystems.EventTrigger>() != null).ToArray();
+            GameObject target = drawn.Length == 1 ? drawn[0] : go;
             Player.SetMouse(pos, true, true, false);
-            bool ui = go.GetComponent<Button>() != null || go.GetComponent<UnityEngine.EventSystems.EventTrigger>() != null;
-            if (!ui) Player.Send(go, "OnMouseOver");
+            bool handled = Pointer.Down(target);
+            if (drawn.Length == 0) Player.Send(go, "OnMouseOver");
             Player.Frame(Player.Step);
-            if (!Pointer.Tap(go) && ui) Console.WriteLine(path + " can't be pressed");
             Player.SetMouse(pos, false, false, true);
             Player.Frame(Player.Step);
+            if (!(Pointer.Up(target) | handled) && drawn.Length > 0) Console.WriteLine(path + " can't be pressed");
+            Player.Frame(Player.Step);
+        }
+
+        static IEnumerable<GameObject> Shown(Transform t)
+        {
+            if (!t.gameObject.activeInHierarchy) yield break;
+            yield return t.gameObject;
+            for (int i = 0; i < t.childCount; i++)
+                foreach (GameObject g in Shown(t.GetChild(i))) yield return g;
         }
 
         void Drag(string path, float dx, float dy)
@@ -202,7 +224,7 @@ namespace Host
             GameObject go = Find(path);
             if (go == null) return "no object " + path;
             StringBuilder sb = new StringBuilder();
-            sb.AppendLine(path + (go.activeInHierarchy ? " (shown)" : " (hidden)") + " at " + go.transform.position
+            sb.AppendLine(path + (go.activeInHierarchy ? " (shown)" : " (hidden)") + " at " + go.transform.position + " turned " + go.transform.eulerAngles + " scale " + go.transform.localScale
                 + " components: " + string.Join(", ", go.GetComponents<Component>().Select(c => c.GetType().Name)));
             Describe(go.transform, path, sb, false);
             return sb.ToString().TrimEnd();
@@ -214,11 +236,12 @@ namespace Host
             int start = sb.Length;
             string hidden = t.gameObject.activeInHierarchy ? "" : " (hidden)";
             Text text = t.GetComponent<Text>();
-            if (text != null && text.enabled && !string.IsNullOrEmpty(text.text)) sb.AppendLine("  " + path + ": \"" + text.text.Replace("\n", "\\n") + "\"" + hidden);
+            if (text != null && text.enabled && !string.IsNullOrEmpty(text.text)) sb.AppendLine("  " + path + ": \"" + text.text.Replace("\n", "\\n") + "\"" + Hue(text.color) + hidden);
             Button button = t.GetComponent<Button>();
             if (button != null && button.enabled) sb.AppendLine("  [" + path + "]" + (button.interactable ? "" : " (can't press)") + hidden);
             Image image = t.GetComponent<Image>();
             if (image != null && image.enabled && image.sprite != null && (image.color.a > 0f || !activeOnly)) sb.AppendLine("  " + path + " <" + image.sprite.name + ">" + hidden);
+            if (image != null && image.enabled && image.type == Image.Type.Filled) sb.AppendLine("  " + path + " filled " + image.fillAmount.ToString("0.##", CultureInfo.InvariantCulture) + hidden);
             SpriteRenderer sprite = t.GetComponent<SpriteRenderer>();
             if (sprite != null && sprite.enabled && sprite.sprite != null) sb.AppendLine("  " + path + " <" + sprite.sprite.name + ">" + hidden);
             Slider slider = t.GetComponent<Slider>();
@@ -232,6 +255,13 @@ namespace Host
                 bool twin = same > 0 || Enumerable.Range(i + 1, t.childCount - i - 1).Any(k => t.GetChild(k).name == c.name);
                 Describe(c, path + "/" + c.name + (twin ? "#" + (same + 1) : ""), sb, activeOnly);
             }
+        }
+
+        // A coloured text (a price that can't be paid is red) shows its colour; grey and white ones don't.
+        static string Hue(Color c)
+        {
+            if (c.r == c.g && c.g == c.b) return "";
+            return " #" + ((int)(c.r * 255)).ToString("X2") + ((int)(c.g * 255)).ToString("X2") + ((int)(c.b * 255)).ToString("X2");
         }
 
         // Outside the screen (as the book's other pages, 640 apart): not seen. The shop's two sides stand in the world,

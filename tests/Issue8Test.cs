@@ -259,8 +259,10 @@ namespace Tests
                     int spot = System.Array.FindIndex(cat.info, s => s.position.activeInHierarchy);
                     spots.Add(spot);
                     UniqueObject<coinManager>.instance.ForceAdd();
+                    int before = UniqueObject<GameManager>.instance.GetGachaCoin();
                     game.Do("tap Canvas-cat/CatPos" + spot.ToString("D2") + "/cat");
-                    Assert.InRange(UniqueObject<coinManager>.instance.coinList.Count, 3, 5);
+                    UniqueObject<coinManager>.instance.ForceAdd();
+                    Assert.InRange(UniqueObject<GameManager>.instance.GetGachaCoin() - before, 3, 5);
                 }
                 return spots;
             }

@@ -313,7 +313,7 @@ namespace Host
             helpManager help = Scene.Add<helpManager>("Canvas-help/ViewObserver");
             help.refImage = Img("Canvas-help/ViewObserver/IMAGE_help");
             help.refHelpImage = new Sprite[4];
-            for (int i = 0; i < help.refHelpImage.Length; i++) help.refHelpImage[i] = Scene.Sprite("help" + (i + 1).ToString("D2"));
+            for (int i = 0; i < help.refHelpImage.Length; i++) help.refHelpImage[i] = Scene.Sprite("help" + (i + 1).ToString("D2"), 640, 1136);
         }
 
         static void BuildInside()

@@ -7,17 +7,33 @@ namespace UnityEngine.StandIn
 {
     public static class Pointer
     {
-        // A tap on go: PointerDown, PointerUp, PointerClick to the handlers on go (or its nearest parent that has them),
-        // as Unity's input module does. A Button fires onClick only when active and interactable. True if anything handled it.
+        // A tap on go: PointerDown at the press, then PointerUp and PointerClick at the release, to the handlers on go (or its
+        // nearest parent that has them), as Unity's input module does. A Button fires onClick only when active and interactable.
+        // True if anything handled it.
         public static bool Tap(GameObject go)
         {
+            bool down = Down(go);
+            return Up(go) | down;
+        }
+
+        public static bool Down(GameObject go)
+        {
             if (!Hit(go)) return false;
-            PointerEventData data = new PointerEventData { pointerPress = go, position = go.transform.position, button = PointerEventData.InputButton.Left };
-            bool handled = false;
-            handled |= Send<IPointerDownHandler>(go, data, EventTriggerType.PointerDown, h => h.OnPointerDown(data));
-            handled |= Send<IPointerUpHandler>(go, data, EventTriggerType.PointerUp, h => h.OnPointerUp(data));
-            handled |= Send<IPointerClickHandler>(go, data, EventTriggerType.PointerClick, h => h.OnPointerClick(data));
-            return handled;
+            PointerEventData data = Press(go);
+            return Send<IPointerDownHandler>(go, data, EventTriggerType.PointerDown, h => h.OnPointerDown(data));
+        }
+
+        public static bool Up(GameObject go)
+        {
+            if (!Hit(go)) return false;
+            PointerEventData data = Press(go);
+            bool handled = Send<IPointerUpHandler>(go, data, EventTriggerType.PointerUp, h => h.OnPointerUp(data));
+            return Send<IPointerClickHandler>(go, data, EventTriggerType.PointerClick, h => h.OnPointerClick(data)) | handled;
+        }
+
+        static PointerEventData Press(GameObject go)
+        {
+            return new PointerEventData { pointerPress = go, position = go.transform.position, button = PointerEventData.InputButton.Left };
         }
 
         // A drag on go by delta: BeginDrag, Drag, EndDrag to the drag handlers on go (or its nearest parent that has them).
