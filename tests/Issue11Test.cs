@@ -54,7 +54,8 @@ namespace Tests
             string desc = workManager.instance.CreateDescription(taken.index, taken);
             Assert.DoesNotContain("#", desc);
             Assert.Contains("text_contentsInfo: \"" + desc + "\"", offer);
-            for (int i = 0; i < 10 && !Shown("Canvas-information/DocumentRoot/IMAGE_work"); i++) game.Do("wait 1"); // after any toast before it
+            for (int i = 0; i < 10 && !Shown("Canvas-information/DocumentRoot/IMAGE_work"); i++) // once a finished work's reward is taken
+                game.Do(Shown("Canvas-workAchievement") ? "tap Canvas-workAchievement/DocumentRoot/BUTTON_receive" : "wait 1");
             Assert.True(Shown("Canvas-information/DocumentRoot/IMAGE_work"));
 
             Ring();
