@@ -1,3 +1,4 @@
+using UnityEngine;
 using Xunit;
 
 namespace Tests
@@ -11,11 +12,12 @@ namespace Tests
             string screen = game.Do("screen");
             Assert.Contains("text_coinNumber: \"50\"", screen);
             Assert.Contains("text_gachaCoinNumber: \"5\"", screen);
-            Assert.Matches("text_month: \"\\d+月\"", screen);
+            Assert.Contains("text_month: \"5月\"", screen);
+            UniqueObject<GameManager>.instance.AddMoney(25);
             game.Do("quit");
 
             var again = Start();
-            Assert.Contains("text_coinNumber: \"50\"", again.Do("screen"));
+            Assert.Contains("text_coinNumber: \"75\"", again.Do("screen"));
         }
     }
 }
