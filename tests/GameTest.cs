@@ -11,6 +11,13 @@ namespace Tests
     {
         protected readonly string prefs = Path.Combine(Path.GetTempPath(), "oitoku-test-" + System.Guid.NewGuid().ToString("N") + ".json");
 
+        // A saved game past the help pages, with more saved values (JSON members of "ints" and of "strings").
+        protected Game Play(string ints = "", string strings = "", bool debug = false)
+        {
+            File.WriteAllText(prefs, "{\"ints\":{" + ints + "},\"strings\":{\"viewTutorial\":\"true\"" + strings + "}}");
+            return Start(debug);
+        }
+
         protected Game Start(bool debug = false, string scene = "main")
         {
             return Game.Start(scene, debug, prefs);

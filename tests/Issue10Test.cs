@@ -13,12 +13,6 @@ namespace Tests
     {
         const string Gacha = "Canvas-gacha/DocumentRoot/", Book = "Canvas-book/DocumentRoot/", Profile = "Canvas-bookProfile/";
 
-        Game Play()
-        {
-            File.WriteAllText(prefs, "{\"strings\":{\"viewTutorial\":\"true\"}}");
-            return Start();
-        }
-
         static T M<T>() where T : UniqueObject<T> => UniqueObject<T>.instance;
         static float PageX() => Game.Find(Book + "SECTION_page").transform.localPosition.x;
         static int Count(string screen, string pattern) => Regex.Matches(screen, pattern).Count;

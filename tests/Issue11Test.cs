@@ -12,12 +12,6 @@ namespace Tests
     {
         const string Front = "Canvas-main_front/DocumentRoot/", Rainbow = "Canvas-rainbowBall/DocumentRoot/", Phone = "Game/telephonAnim/BUTTON_telephone";
 
-        Game Play(string ints = "", string strings = "")
-        {
-            File.WriteAllText(prefs, "{\"ints\":{" + ints + "},\"strings\":{\"viewTutorial\":\"true\"" + strings + "}}");
-            return Start();
-        }
-
         static bool Shown(string path) => Game.Find(path)?.activeInHierarchy == true;
 
         // The app goes to the background and comes back `sec` seconds later (TimeManager's saved time).

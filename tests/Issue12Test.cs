@@ -13,13 +13,6 @@ namespace Tests
     {
         const string Opt = "tap Canvas-option/DocumentRoot/", Shop = "Canvas-shop/DocumentRoot/";
 
-        // A saved game past the help pages, with more saved values as JSON members of "strings".
-        Game Begin(string strings = "")
-        {
-            File.WriteAllText(prefs, "{\"strings\":{\"viewTutorial\":\"true\"" + strings + "}}");
-            return Start();
-        }
-
         static SoundManager Sound => UniqueObject<SoundManager>.instance;
         static int SEs => Sound.sourceSE.Sum(s => s.oneShots);
         static bool Shown(string path) => Game.Find(path)?.activeInHierarchy == true;
@@ -38,7 +31,7 @@ namespace Tests
         [Fact]
         public void OptionsTurnSoundAndPushOffAndOnKeptAfterQuitAndOpenUrlsAndHelp()
         {
-            var game = Begin();
+            var game = Play();
             game.Do("tap Canvas-main_front/DocumentRoot/BUTTON_option");
             Assert.True(Sound.sourceBGM[0].isPlaying);
             game.Do(Opt + "SECTION_bgm/SECTION_on01/BUTTON_on01");
@@ -94,7 +87,7 @@ namespace Tests
         [Fact]
         public void ShopShowsPricesAndBoughtItemsAndAnUnpaidPurchaseGrantsNothing()
         {
-            var game = Begin(",\"hasRainbowItem\":\"True\"");
+            var game = Play(strings: ",\"hasRainbowItem\":\"True\"");
             game.Do("tap Canvas-global/DocumentRoot/BUTTON_shop");
             string screen = game.Do("screen");
             Assert.Equal(3, Regex.Matches(screen, "text_price0\\d: \"" + StandInStore.Price + "\"").Count);
@@ -113,7 +106,7 @@ namespace Tests
             StandInStore.Down = true;
             try
             {
-                var game = Begin();
+                var game = Play();
                 string said = game.Do("tap Canvas-global/DocumentRoot/BUTTON_shop");
                 Assert.Contains("[NativeDialogs]  | " + Text("IAP_NETWORK_ERROR"), said);
                 Assert.False(Shown("Canvas-shop"));
@@ -124,7 +117,7 @@ namespace Tests
         [Fact]
         public void PaymentIsRefusedWithoutAValidReceipt()
         {
-            var game = Begin();
+            var game = Play();
             game.Do("tap Canvas-global/DocumentRoot/BUTTON_shop");
             var iap = Game.Find("IAPManager").GetComponent<IAPManager>();
             foreach (string receipt in new[] { "", "{\"Store\":\"GooglePlay\",\"Payload\":\"forged\"}" })
@@ -140,7 +133,7 @@ namespace Tests
         [Fact]
         public void ScreenshotWritesThePngAndShareHandsItToThePlugin()
         {
-            var game = Begin();
+            var game = Play();
             game.Do("tap Canvas-main_front/DocumentRoot/BUTTON_screenShot");
             Assert.True(Shown("Canvas-screenShot"));
             string said = game.Do("tap Canvas-screenShot/DocumentRoot/BUTTON_share");
@@ -178,7 +171,7 @@ namespace Tests
         [Fact]
         public void PauseSchedulesTheThreeNotificationsAndResumeCancelsThem()
         {
-            var game = Begin();
+            var game = Play();
             game.Do("tap Canvas-global/DocumentRoot/BUTTON_stock");
             game.Do("tap Canvas-stock/DocumentRoot/BUTTON_start01");
             game.Do("wait 20 0.5");
@@ -197,7 +190,7 @@ namespace Tests
         [Fact]
         public void NotificationTimesWithoutStockAndWithTheRainbowItem()
         {
-            var game = Begin(",\"hasRainbowItem\":\"True\"");
+            var game = Play(strings: ",\"hasRainbowItem\":\"True\"");
             game.Do("wait 20 0.5");
             var rainbow = Game.Find("rainbowManager").GetComponent<ExecManager>().nowParam;
             string said = game.Do("pause");
@@ -208,7 +201,7 @@ namespace Tests
         [Fact]
         public void SavesEveryTenSecondsAndAfterLongTimeAwayCustomersWitherAndDropKareCoins()
         {
-            var game = Begin();
+            var game = Play();
             game.Do("tap Canvas-global/DocumentRoot/BUTTON_stock");
             game.Do("tap Canvas-stock/DocumentRoot/BUTTON_start02");
             game.Do("wait 9 0.5");
@@ -234,7 +227,7 @@ namespace Tests
         [Fact]
         public void ANewStartLoadsTheGameAndMovesTimersOnByTheTimeAway()
         {
-            var game = Begin();
+            var game = Play();
             game.Do("tap Canvas-global/DocumentRoot/BUTTON_stock");
             game.Do("tap Canvas-stock/DocumentRoot/BUTTON_start02");
             game.Do("wait 31 0.5");
@@ -260,7 +253,7 @@ namespace Tests
         [Fact]
         public void TextsComeFromTheLocalizeTableAndSoundGoesThroughSoundManagerWithCrossFade()
         {
-            var game = Begin();
+            var game = Play();
             Assert.Contains("text_month: \"" + Text("STR_MONTH5") + "\"", game.Do("screen"));
             int played = SEs;
             game.Do("tap Canvas-main_front/DocumentRoot/BUTTON_option");

@@ -13,13 +13,6 @@ namespace Tests
     {
         const string Fn = "Canvas-Debug/DocumentRoot/ScrollView/Viewport/Content/debugFunction(Clone)#";
 
-        // A saved game past the help pages.
-        Game Saved(bool debug = true)
-        {
-            File.WriteAllText(prefs, "{\"strings\":{\"viewTutorial\":\"true\"}}");
-            return Start(debug);
-        }
-
         static float Signed(float angle) => ((angle % 360) + 540) % 360 - 180;
 
         static string Debug(Game game, int n) => game.Do("tap Canvas-Debug/DocumentRoot/BUTTON_debug") + game.Do("tap " + Fn + n) + game.Do("tap Canvas-Debug/DocumentRoot/BUTTON_debug") + game.Do("screen");
@@ -27,8 +20,8 @@ namespace Tests
         [Fact]
         public void DebugMenuButtonsDoWhatTheySay()
         {
-            Assert.Contains("Canvas-Debug (hidden)", Saved(debug: false).Do("show Canvas-Debug"));
-            Game game = Saved();
+            Assert.Contains("Canvas-Debug (hidden)", Play().Do("show Canvas-Debug"));
+            Game game = Play(debug: true);
             string progress = Debug(game, 1);
             Assert.Contains("WINDOW_autoPlay/text_playTime: \"00:00:0", progress);
             Assert.Contains("WINDOW_autoPlay/text_goodsComp: \"売り物 : 0 / 84 \"", progress);
@@ -58,7 +51,7 @@ namespace Tests
         [Fact]
         public void DebugMoneyBookFillAndWitherChangeTheGame()
         {
-            Game game = Saved();
+            Game game = Play(debug: true);
             int money = GameManager.instance.GetMoney();
             Assert.Contains("text_coinNumber: \"" + (money + 10000) + "\"", Debug(game, 2));
             Assert.Equal(money + 10000, GameManager.instance.GetMoney());
@@ -80,7 +73,7 @@ namespace Tests
         [Fact]
         public void AutoPlayPlaysWithoutATap()
         {
-            Game game = Saved();
+            Game game = Play(debug: true);
             Debug(game, 18);
             bool ad = false, work = false, reward = false;
             bool Played() => facilityManager.instance.GetBuildFacilityCount() > 0 && bookManager.instance.HowManyGet(bookManager.CATEGORY.GACHA) > 0 && goodsManager.instance.GetTotalTouchCount() > 0;
@@ -99,7 +92,7 @@ namespace Tests
         [Fact]
         public void AutoPlayActsOnlyAfterItsWaitAndOnlyInADevelopmentBuild()
         {
-            Game game = Saved();
+            Game game = Play(debug: true);
             debugManager dm = debugManager.instance;
             dm.autoActionTime = 10f;
             Assert.False(dm.canAutoAction());
@@ -114,7 +107,7 @@ namespace Tests
             }
             Assert.InRange(actions, 5, 50);
 
-            Saved(debug: false);
+            Play();
             debugManager.instance.isAutoPlay = true;
             debugManager.instance.autoActionTime = 10f;
             Assert.False(debugManager.instance.canAutoAction());
@@ -158,7 +151,7 @@ namespace Tests
         [Fact]
         public void MenuLightsPulsingArrowsAndConfetti()
         {
-            Game game = Saved();
+            Game game = Play(debug: true);
             game.Do("tap Canvas-global/DocumentRoot/BUTTON_stock");
             Transform light = Game.Find("Canvas-stock/DocumentRoot/IMAGE_light01").transform;
             game.Do("wait 0.2");
@@ -186,7 +179,7 @@ namespace Tests
         {
             ApplicationChrome.navigationBarState = ApplicationChrome.States.Unknown;
             Application.targetFrameRate = -1;
-            Game game = Saved();
+            Game game = Play(debug: true);
             Assert.Equal(ApplicationChrome.States.Visible, ApplicationChrome.navigationBarState);
             Assert.Equal(new Vector3(Screen.width, Screen.height, 1), Game.Find("Game/BG_fill").transform.localScale);
             Assert.Equal(Screen.height / 2f, Camera.main.orthographicSize);

@@ -12,12 +12,6 @@ namespace Tests
     {
         const string Front = "Canvas-main_front/DocumentRoot/";
 
-        Game Begin(string ints = "")
-        {
-            File.WriteAllText(prefs, "{\"ints\":{" + ints + "},\"strings\":{\"viewTutorial\":\"true\"}}");
-            return Start();
-        }
-
         // Pretends the game was closed `seconds` ago.
         void Away(double seconds)
         {
@@ -31,7 +25,7 @@ namespace Tests
         [Fact]
         public void MonthTurnsAfterAMonthOfPlayAndIsKept()
         {
-            var game = Begin();
+            var game = Play();
             Assert.Contains("text_month: \"5月\"", game.Do("screen"));
             game.Do("wait 181 0.5");
             string screen = game.Do("screen");
@@ -46,7 +40,7 @@ namespace Tests
         [Fact]
         public void RainbowBallComesAfter28800SecondsAndIsKept()
         {
-            var game = Begin("\"rainbowBall\":0,\"AddCount\":1");
+            var game = Play("\"rainbowBall\":0,\"AddCount\":1");
             game.Do("wait 28790 10");
             Assert.Equal(0, UniqueObject<rainbowManager>.instance.GetRainbowBallCount());
             game.Do("wait 20 1");
@@ -58,7 +52,7 @@ namespace Tests
         [Fact]
         public void StartedStockBringsCustomersIsKeptAndEnds()
         {
-            var game = Begin();
+            var game = Play();
             game.Do("tap Canvas-global/DocumentRoot/BUTTON_stock");
             game.Do("tap Canvas-stock/DocumentRoot/BUTTON_start01");
             game.Do("wait 25");
@@ -76,7 +70,7 @@ namespace Tests
         [Fact]
         public void BackButtonSwitchesTheSideAndItIsKept()
         {
-            var game = Begin();
+            var game = Play();
             game.Do("tap " + Front + "BUTTON_back");
             game.Do("wait 1");
             Assert.Equal(BGManager.BG.ROAD, UniqueObject<BGManager>.instance.GetBG());
@@ -90,7 +84,7 @@ namespace Tests
         [Fact]
         public void TimeAwayIsCaughtUpOncePerSpanAndEndsAStock()
         {
-            var game = Begin();
+            var game = Play();
             game.Do("tap Canvas-global/DocumentRoot/BUTTON_stock");
             game.Do("tap Canvas-stock/DocumentRoot/BUTTON_start01");
             game.Do("quit");
@@ -105,7 +99,7 @@ namespace Tests
         [Fact]
         public void OpenMenuStopsTheStockAndThePaidCatHalvesItsSpan()
         {
-            var game = Begin();
+            var game = Play();
             game.Do("tap Canvas-global/DocumentRoot/BUTTON_stock");
             game.Do("tap Canvas-stock/DocumentRoot/BUTTON_start01");
             game.Do("tap Canvas-global/DocumentRoot/BUTTON_facility");

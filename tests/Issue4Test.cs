@@ -12,12 +12,6 @@ namespace Tests
     // the price colours and the cat are tested with their jobs (Issue8, Issue10, Issue11, Issue9).
     public class Issue4Test : GameTest
     {
-        Game Begin(bool debug = false)
-        {
-            File.WriteAllText(prefs, "{\"strings\":{\"viewTutorial\":\"true\"}}");
-            return Start(debug);
-        }
-
         static List<int> MonthIds(int month)
         {
             gachaManager gacha = UniqueObject<gachaManager>.instance;
@@ -27,7 +21,7 @@ namespace Tests
         [Fact]
         public void DebugMenuListsItsEighteenFunctions()
         {
-            var game = Begin(debug: true);
+            var game = Play(debug: true);
             game.Do("tap Canvas-Debug/DocumentRoot/BUTTON_debug");
             Assert.Equal(18, Regex.Matches(game.Do("screen"), "\\[Canvas-Debug/DocumentRoot/ScrollView/Viewport/Content/debugFunction\\(Clone\\)#\\d+\\]").Count);
         }
@@ -35,7 +29,7 @@ namespace Tests
         [Fact]
         public void LotteryDrawsByWeightAndGivesMinusOneWhenEmpty()
         {
-            Begin();
+            Play();
             RandomEntry lottery = UniqueObject<RandomEntry>.instance;
             lottery.Init();
             Assert.Equal(-1, lottery.Get());
@@ -54,7 +48,7 @@ namespace Tests
         [Fact]
         public void BoxHoldsEachCapsuleByWeightIsKeptAndRefills()
         {
-            var game = Begin();
+            var game = Play();
             gachaManager gacha = UniqueObject<gachaManager>.instance;
             List<int> ids = MonthIds(0);
             List<int> expected = ids.SelectMany((id, k) => Enumerable.Repeat(id, gacha.GetGachaWeightInGroup(0, k))).OrderBy(i => i).ToList();

@@ -11,16 +11,10 @@ namespace Tests
     {
         const string Icon = "Canvas-main_front/DocumentRoot/BUTTON_adIcon";
 
-        Game Begin(bool debug = false)
-        {
-            File.WriteAllText(prefs, "{\"strings\":{\"viewTutorial\":\"true\"}}");
-            return Start(debug);
-        }
-
         [Fact]
         public void ClosingAMenuShowsAnInterstitial()
         {
-            var game = Begin(debug: true);
+            var game = Play(debug: true);
             game.Do("tap Canvas-global/DocumentRoot/BUTTON_stock");
             Assert.DoesNotContain("InterstitialAd.Show", game.Do("wait 1"));
             Assert.Contains("[AdMob Interstitial (Mediation)] InterstitialAd.Show", game.Do("tap Canvas-stock/DocumentRoot/BUTTON_back"));
@@ -29,7 +23,7 @@ namespace Tests
         [Fact]
         public void AdIconSlidesInAndItsVideoStartsANormalFever()
         {
-            var game = Begin();
+            var game = Play();
             game.Do("wait 44 0.5");
             Assert.Equal(400f, Game.Find(Icon).transform.localPosition.x);
             game.Do("wait 3 0.5");
@@ -45,7 +39,7 @@ namespace Tests
         [Fact]
         public void DebugRewardVideoStartsANormalFeverThroughAdRewardManager()
         {
-            var game = Begin(debug: true);
+            var game = Play(debug: true);
             game.Do("tap Canvas-Debug/DocumentRoot/BUTTON_debug");
             Assert.Contains("動画再生", Game.Find("Canvas-Debug/DocumentRoot/ScrollView/Viewport/Content/debugFunction(Clone)#13").GetComponentInChildren<Text>().text);
             string said = game.Do("tap Canvas-Debug/DocumentRoot/ScrollView/Viewport/Content/debugFunction(Clone)#13");
@@ -56,7 +50,7 @@ namespace Tests
         [Fact]
         public void HouseAdLoadsThenShowsWithItsParameters()
         {
-            var game = Begin(debug: true);
+            var game = Play(debug: true);
             Pririmex.HouseAdController controller = Game.Find("HouseAdController").GetComponent<Pririmex.HouseAdController>();
             controller.LoadAsync("house01", "https://store.example/app");
             game.Do("wait 1");

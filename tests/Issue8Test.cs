@@ -14,12 +14,6 @@ namespace Tests
         const string Icons = "Canvas-global/DocumentRoot/";
         const string Customers = "Canvas-customer/customer(Clone)";
 
-        Game Play(string ints = "", string strings = "", bool debug = false)
-        {
-            File.WriteAllText(prefs, "{\"ints\":{" + ints + "},\"floats\":{},\"strings\":{\"viewTutorial\":\"true\"" + strings + "}}");
-            return Start(debug);
-        }
-
         static int Count(string canvas, string name) => Enumerable.Range(0, Game.Find(canvas).transform.childCount)
             .Count(i => Game.Find(canvas).transform.GetChild(i).name == name);
         static int Money => UniqueObject<GameManager>.instance.GetMoney();

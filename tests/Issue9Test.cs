@@ -12,12 +12,6 @@ namespace Tests
         const string FacRow = Fac + "HSCROLL_list/VIEWPORT/CONTENT/NODE_facility(Clone)#";
         const string StratRow = "Canvas-strategy/DocumentRoot/VSCROLL_list/VIEWPORT/CONTENT/NODE_strategy(Clone)#";
 
-        Game StartWith(int money)
-        {
-            File.WriteAllText(prefs, "{\"strings\":{\"viewTutorial\":\"true\"},\"ints\":{\"money\":" + money + "}}");
-            return Start();
-        }
-
         static bool Shown(string path) => Game.Find(path).activeInHierarchy;
         static int Money => UniqueObject<GameManager>.instance.GetMoney();
         static Color Font(TemplateFontParameter.ColorType type) => UniqueObject<TemplateFontReference>.instance.GetFontColor(type);
@@ -27,7 +21,7 @@ namespace Tests
         [Fact]
         public void StartStockCountsDownBringsCustomersClosesAndIsMarked()
         {
-            var game = StartWith(50);
+            var game = Play("\"money\":50");
             workManager works = UniqueObject<workManager>.instance;
             works.workList.Add(new workManager.WORKINFO { ID = 7, type = "PLAY_STOCK", target = -1, max = 2 });
             int entries = 0;
@@ -54,7 +48,7 @@ namespace Tests
         [Fact]
         public void StockWithBeckoningCatComesTwiceAsFastAndEndsAtItsDuration()
         {
-            var game = StartWith(50);
+            var game = Play("\"money\":50");
             UniqueObject<facilityManager>.instance.isPaid[0] = true;
             int entries = 0;
             UniqueObject<stockManager>.instance.GetComponent<ExecManager>().exec.AddListener(() => entries++);
@@ -74,7 +68,7 @@ namespace Tests
         [Fact]
         public void BuildFacilityTakesCostShowsItRaisesCapAndStaysAfterRestart()
         {
-            var game = StartWith(2000);
+            var game = Play("\"money\":2000");
             facilityManager facilities = UniqueObject<facilityManager>.instance;
             game.Do("tap Canvas-global/DocumentRoot/BUTTON_facility");
             Assert.Contains("text_captionList: \"駄菓子だな\"", game.Do("screen"));
@@ -105,7 +99,7 @@ namespace Tests
         [Fact]
         public void FacilityLockAndPriceColoursFollowNeedsAndMoney()
         {
-            var game = StartWith(250);
+            var game = Play("\"money\":250");
             game.Do("tap Canvas-global/DocumentRoot/BUTTON_facility");
             Assert.False(Shown(FacRow + "1/SECTION_lock"));
             Assert.True(Shown(FacRow + "1/BUTTON_buy"));
@@ -135,7 +129,7 @@ namespace Tests
         [Fact]
         public void ArrowsAndJumpButtonsScrollTheList()
         {
-            var game = StartWith(50);
+            var game = Play("\"money\":50");
             game.Do("tap Canvas-global/DocumentRoot/BUTTON_facility");
             Transform content = Game.Find(Fac + "HSCROLL_list/VIEWPORT/CONTENT").transform;
             game.Do("tap " + Fac + "BUTTON_arrowLeft");
@@ -160,7 +154,7 @@ namespace Tests
         [Fact]
         public void ChooseStrategyTakesCostMarksItAndRaisesCoinsAndCustomers()
         {
-            var game = StartWith(1500);
+            var game = Play("\"money\":1500");
             game.Do("tap Canvas-global/DocumentRoot/BUTTON_stock");
             game.Do("tap " + Stock + "BUTTON_strategy");
             string screen = game.Do("screen");
@@ -189,7 +183,7 @@ namespace Tests
         [Fact]
         public void RevenueRateAndCustomerWeightFollowTheMonth()
         {
-            StartWith(0);
+            Play("\"money\":0");
             strategyManager strategy = UniqueObject<strategyManager>.instance;
             seasonManager season = UniqueObject<seasonManager>.instance;
             strategy.StartStrategy(5);
