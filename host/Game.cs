@@ -16,7 +16,6 @@ namespace Host
     public class Game
     {
         readonly StringWriter output = new StringWriter();
-        int mark;
         bool paused;
 
         public static Game Start(string scene = "main", bool debug = false, string prefsPath = "playerprefs.json", bool echo = false)
@@ -104,9 +103,8 @@ namespace Host
                 case "quit": Player.Quit(); break;
                 default: Console.WriteLine("unknown command: " + w[0]); break;
             }
-            string all = output.ToString();
-            string said = all.Substring(mark);
-            mark = all.Length;
+            string said = output.ToString();
+            output.GetStringBuilder().Clear();
             return said;
         }
 
@@ -158,7 +156,7 @@ namespace Host
             GameObject target = drawn.Length == 1 ? drawn[0] : go;
             Player.SetMouse(pos, true, true, false);
             bool handled = Pointer.Down(target);
-            if (drawn.Length == 0) Player.Send(go, "OnMouseOver");
+            if (drawn.Length == 0) go.SendMessage("OnMouseOver", SendMessageOptions.DontRequireReceiver);
             Player.Frame(Player.Step);
             Player.SetMouse(pos, false, false, true);
             Player.Frame(Player.Step);

@@ -71,12 +71,6 @@ namespace UnityEngine.StandIn
                 if (!mb.m_Destroyed && mb.m_Awoken && mb.m_GameObject.activeInHierarchy) Engine.Call(mb, message, arg);
         }
 
-        public static void Send(GameObject go, string message, object arg = null)
-        {
-            foreach (var c in go.m_Components.ToArray())
-                if (c is MonoBehaviour mb && !mb.m_Destroyed && mb.isActiveAndEnabled) Engine.Call(mb, message, arg);
-        }
-
         public static IEnumerable<GameObject> Roots() => Engine.s_Roots.ToArray();
 
         public static void SetMouse(Vector3 pos, bool down, bool held, bool up)
