@@ -26,8 +26,6 @@ namespace Host
             Player.DebugBuild = debug;
             Player.QuitRequested = false;
             Player.Reset();
-            // A new start is a new process: IAPManager's static store controller is empty again, so its Awake initializes the store.
-            foreach (string f in new[] { "m_StoreController", "m_StoreExtensionProvider" }) typeof(IAPManager).GetField(f, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             Player.SceneBuilders["HouseAd"] = SdkGlue.BuildHouseAd;
             RunInitializers(RuntimeInitializeLoadType.BeforeSceneLoad);
             Player.BeginScene(scene);
@@ -142,18 +140,20 @@ namespace Host
             GameObject go = Find(path);
             if (go == null) Console.WriteLine("no object " + path);
             else if (!go.activeInHierarchy) { Console.WriteLine(path + " is not shown"); return null; }
+            else if (Shown(go.transform).All(g => OffScreen(g.transform))) { Console.WriteLine(path + " is off the screen"); return null; }
             return go;
         }
 
         // A tap puts the finger down for a frame (objects with a collider get OnMouseOver, the UI its PointerDown) and lifts it
-        // in the next; the UI gets the click at the release. A tap on a place hits the one button or trigger drawn there.
+        // in the next; the UI gets the click at the release. A tap on a place hits the one button or trigger drawn there, or what lies over it.
         void Tap(string path)
         {
             GameObject go = Need(path);
             if (go == null) return;
             Vector3 pos = Camera.main != null ? Camera.main.WorldToScreenPoint(go.transform.position) : go.transform.position;
             GameObject[] drawn = Shown(go.transform).Where(g => g.GetComponent<Selectable>() != null || g.GetComponent<UnityEngine.EventSystems.EventTrigger>() != null).ToArray();
-            GameObject target = drawn.Length == 1 ? drawn[0] : go;
+            GameObject under = drawn.Length == 1 ? drawn[0] : go, target = Pointer.Raycast(under);
+            if (target != under) Console.WriteLine(path + " lies under " + target.name);
             Player.SetMouse(pos, true, true, false);
             bool handled = Pointer.Down(target);
             if (drawn.Length == 0) go.SendMessage("OnMouseOver", SendMessageOptions.DontRequireReceiver);
@@ -214,7 +214,24 @@ namespace Host
                 sb.AppendLine("== " + root.name);
                 Describe(root.transform, root.name, sb, true);
             }
+            string sound = string.Concat(Player.Roots().SelectMany(r => Shown(r.transform)).SelectMany(g => g.GetComponents<AudioSource>()).Select(Heard));
+            if (sound != "") sb.AppendLine("== sound").Append(sound);
             return sb.ToString().TrimEnd();
+        }
+
+        // What is heard: a source playing with its clip (and volume while it fades), and the one-shots played since the last screen.
+        static readonly Dictionary<AudioSource, int> heard = new Dictionary<AudioSource, int>();
+
+        static string Heard(AudioSource a)
+        {
+            string path = a.name;
+            for (Transform t = a.transform.parent; t != null; t = t.parent) path = t.name + "/" + path;
+            StringBuilder sb = new StringBuilder();
+            if (a.enabled && a.isPlaying) sb.AppendLine("  " + path + " playing <" + a.clip.name + ">" + (a.volume < 1f ? " volume " + a.volume.ToString("0.##", CultureInfo.InvariantCulture) : ""));
+            heard.TryGetValue(a, out int n);
+            foreach (AudioClip clip in a.oneShots.Skip(n)) sb.AppendLine("  " + path + " played <" + clip.name + ">");
+            heard[a] = a.oneShots.Count;
+            return sb.ToString();
         }
 
         public static string Show(string path)

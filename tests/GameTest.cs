@@ -1,4 +1,5 @@
 using System.IO;
+using System.Reflection;
 using Host;
 using Xunit;
 
@@ -18,8 +19,10 @@ namespace Tests
             return Start(debug);
         }
 
+        // Each start is a new process for the game: IAPManager's static store controller is empty again, so its Awake initializes the store.
         protected Game Start(bool debug = false, string scene = "main")
         {
+            foreach (string f in new[] { "m_StoreController", "m_StoreExtensionProvider" }) typeof(IAPManager).GetField(f, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             return Game.Start(scene, debug, prefs);
         }
     }

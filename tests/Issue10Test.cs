@@ -64,20 +64,22 @@ namespace Tests
             game.Do("tap Canvas-rainbowBall/DocumentRoot/SECTION_list04/BUTTON_use03");
             game.Do("wait 3");
             Assert.Equal(0, M<rainbowManager>().GetRainbowBallCount());
-            Assert.Equal(11, Count(game.Do("screen"), @"\[" + Gacha + @"Gacha11Grp/SECTION_capsule\d\d/BUTTON_capsule\]"));
+            Assert.Equal(11, Count(game.Do("screen"), @"\[Canvas-gacha11/Gacha11Grp/SECTION_capsule\d\d/BUTTON_capsule\]"));
             var view = Game.Find("Canvas-gacha/ViewObserver").GetComponent<gachaViewObserver>();
             for (int i = 0; i < 11; i++)
             {
                 Assert.DoesNotContain("BUTTON_back11]", game.Do("screen"));
-                game.Do("tap " + Gacha + "Gacha11Grp/SECTION_capsule" + (i + 1).ToString("D2") + "/BUTTON_capsule");
+                game.Do("tap Canvas-gacha11/Gacha11Grp/SECTION_capsule" + (i + 1).ToString("D2") + "/BUTTON_capsule");
                 game.Do("wait 0.5");
                 if (Game.Find("Canvas-bookProfile").activeSelf) game.Do("tap " + Profile + "DocumentRoot/BUTTON_close");
                 int id = int.Parse(view.continuityGachaImage[i].sprite.name.Substring(5)) - 1;
                 Assert.True(IsThisMonths(id) && M<bookManager>().isAlreadyGet(Cat.GACHA, id));
             }
             game.Do("wait 0.6");
-            game.Do("tap " + Gacha + "BUTTON_back11");
+            game.Do("tap Canvas-gacha11/BUTTON_back11");
             Assert.False(Game.Find("Canvas-gacha").activeSelf);
+            game.Do("tap Canvas-global/DocumentRoot/BUTTON_gacha");
+            Assert.Contains(" / 11\"", game.Do("screen"));
         }
 
         [Fact]

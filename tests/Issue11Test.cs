@@ -141,7 +141,7 @@ namespace Tests
 
             game.Do("tap " + Front + "BUTTON_rainbowBall");
             game.Do("tap " + Rainbow + "SECTION_list04/BUTTON_use03");
-            Assert.True(Shown("Canvas-gacha/DocumentRoot/Gacha11Grp"));
+            Assert.True(Shown("Canvas-gacha11/Gacha11Grp"));
             Assert.Equal(0, rainbowManager.instance.GetRainbowBallCount());
 
             game.Do("quit");

@@ -14,7 +14,7 @@ namespace Tests
         const string Opt = "tap Canvas-option/DocumentRoot/", Shop = "Canvas-shop/DocumentRoot/";
 
         static SoundManager Sound => UniqueObject<SoundManager>.instance;
-        static int SEs => Sound.sourceSE.Sum(s => s.oneShots);
+        static int SEs => Sound.sourceSE.Sum(s => s.oneShots.Count);
         static bool Shown(string path) => Game.Find(path)?.activeInHierarchy == true;
 
         // The localize table's text for key in the column of localizeSetting's language.
@@ -219,7 +219,7 @@ namespace Tests
                 Assert.All(customers.customerList.Take(saved), c => Assert.Equal(beyond > 0, c.GetComponent<customer>().IsKare()));
             }
             int money = UniqueObject<GameManager>.instance.GetMoney();
-            game.Do("tap Canvas-customer/customer(Clone)");
+            game.Do("tap " + Regex.Match(game.Do("screen"), @"Canvas-customer/customer\(Clone\)(#\d+)?").Value);
             game.Do("wait 4 0.1");
             Assert.Equal(money + 5, UniqueObject<GameManager>.instance.GetMoney());
         }
@@ -258,7 +258,7 @@ namespace Tests
             int played = SEs;
             game.Do("tap Canvas-main_front/DocumentRoot/BUTTON_option");
             Assert.Equal(played + 1, SEs);
-            Assert.Contains(Sound.sourceSE, s => s.lastOneShot?.name == "BUTTON_OK");
+            Assert.Contains(Sound.sourceSE, s => s.oneShots.LastOrDefault()?.name == "BUTTON_OK");
             Assert.Equal("SPRING", Sound.sourceBGM[0].clip.name);
             game.Do("tap Canvas-option/DocumentRoot/BUTTON_back");
             game.Do("wait 182 1");

@@ -129,6 +129,7 @@ namespace Tests
             Game game = Play();
             const string gauge = "Canvas-fever/DocumentRoot/IMAGE_gauge/image_gauge";
             Assert.Equal("SPRING", Bgm());
+            game.Do("wait 47 0.5");
             game.Do("tap Canvas-main_front/DocumentRoot/BUTTON_adIcon");
             game.Do("tap Canvas-windowAd/DocumentRoot/BUTTON_watch");
             Assert.Contains("TEXT_fever01: \"FEVER\"", game.Do("screen"));

@@ -80,10 +80,13 @@ namespace Tests
             Assert.Contains("IMAGE_facility <information_facility>", game.Do("screen"));
             Assert.Equal(1, facilities.GetCustomerAdd());
 
-            game.Do("tap Canvas-global/DocumentRoot/BUTTON_facility");
-            game.Do("tap " + FacRow + "11/BUTTON_buy");
-            game.Do("tap Canvas-global/DocumentRoot/BUTTON_facility");
-            game.Do("tap " + FacRow + "12/BUTTON_buy");
+            foreach (string row in new[] { "11", "12" })
+            {
+                game.Do("tap Canvas-global/DocumentRoot/BUTTON_facility");
+                game.Do("tap " + Fac + "SECTION_warp/BUTTON_warpEtc");
+                game.Do("wait 1");
+                game.Do("tap " + FacRow + row + "/BUTTON_buy");
+            }
             Assert.Equal(1900 - 150 - 800, Money);
             Assert.Equal(BGManager.BG.ROAD, UniqueObject<BGManager>.instance.GetBG());
             Assert.True(Shown("Game/FACILITY/bench01"));

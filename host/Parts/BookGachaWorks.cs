@@ -192,8 +192,10 @@ namespace Host
             for (int i = 0; i < 3; i++) dropObj.imageList[i] = Scene.Sprite("gacha_ball" + (i + 1).ToString("D2"));
             view.dropGachaPrefab = drop;
 
-            // The eleven draw: its group, titles, capsules and the back button of that screen.
-            const string grp = doc + "Gacha11Grp";
+            // The eleven draw: its group, titles, capsules and the back button of that screen, on a canvas of their own
+            // (closing Canvas-gacha takes the group down only while it is shown by itself).
+            Scene.Add<Canvas>("Canvas-gacha11");
+            const string grp = "Canvas-gacha11/Gacha11Grp";
             view.Gacha11Grp = Scene.Obj(grp);
             view.gacha11Anim = Scene.Add<Animation>(grp);
             view.bgObj = Img(grp + "/IMAGE_bg").gameObject;
@@ -228,7 +230,7 @@ namespace Host
             for (int i = 0; i < 11; i++) view.gacha11Anim.turnsOn.Add(view.capsuleButton[i].gameObject);
             view.Gacha11Grp.SetActive(false);
 
-            Button back11 = Btn(doc + "BUTTON_back11");
+            Button back11 = Btn("Canvas-gacha11/BUTTON_back11");
             back11.gameObject.SetActive(false);
             view.backButton = back11;
 
@@ -300,7 +302,7 @@ namespace Host
             manager.workAchievement = achievement;
             manager.workMenu = Scene.Add<Canvas>("Canvas-work");
             telephoneAnim phone = Scene.Add<telephoneAnim>("Game/telephonAnim");
-            Scene.Add<Canvas>("Game/telephonAnim"); // a Button is pressed only under a Canvas
+            Scene.Add<Canvas>("Game/telephonAnim"); // the UI is drawn only under a Canvas
             phone.refPhone = Btn("Game/telephonAnim/BUTTON_telephone").gameObject;
             phone.refPhone.GetComponent<Image>().sprite = Scene.Sprite("telephone");
             manager.refTelephone = phone.gameObject;

@@ -20,15 +20,10 @@ namespace Host
         }
 
 
-        // The x of a side's base point (BGManager moves the camera there). BGManager reads basePoint[SHOP, ROAD] in its Awake:
-        // when no part has set them, the shop side is at x 0 and the road side one screen (640) to the right.
+        // The x of a side's base point (BGManager moves the camera there; the front part sets them).
         static float SideX(BGManager.BG side)
         {
-            BGManager bg = Scene.Add<BGManager>("BGManager");
-            if (bg.basePoint == null || bg.basePoint.Length < 2) bg.basePoint = new GameObject[2];
-            if (bg.basePoint[(int)BGManager.BG.SHOP] == null) bg.basePoint[(int)BGManager.BG.SHOP] = Point("Game/BG/basePoint_SHOP", 0f, 0f);
-            if (bg.basePoint[(int)BGManager.BG.ROAD] == null) bg.basePoint[(int)BGManager.BG.ROAD] = Point("Game/BG/basePoint_ROAD", 640f, 0f);
-            return bg.basePoint[(int)side].transform.position.x;
+            return Scene.Get<BGManager>("BGManager").basePoint[(int)side].transform.position.x;
         }
 
         static GameObject Point(string path, float x, float y)

@@ -16,6 +16,22 @@ namespace Host
             // the price colours of the facility and strategy lists (Orange, Red: the class's defaults)
             Scene.Add<TemplateFontReference>("TemplateFontReference");
 
+            // bottom menu icons: 0 stock, 1 facility, 2 gacha, 3 book, 4 shop. Before GameManager: globalViewObserver.Start hides
+            // the new marks, then GameManager.Start loads the book and shows the mark of what is new.
+            Scene.Add<Canvas>("Canvas-global");
+            globalViewObserver global = Scene.Add<globalViewObserver>("Canvas-global/ViewObserver");
+            string[] icons = { "BUTTON_stock", "BUTTON_facility", "BUTTON_gacha", "BUTTON_book", "BUTTON_shop" };
+            string[] menus = { "Canvas-stock", "Canvas-facility", "Canvas-gacha", "Canvas-book", "Canvas-shop" };
+            global.iconList = new globalViewObserver.Icon[icons.Length];
+            for (int i = 0; i < icons.Length; i++)
+            {
+                global.iconList[i].refIcon = Btn("Canvas-global/DocumentRoot/" + icons[i]);
+                global.iconList[i].activateCanvas = Scene.Add<Canvas>(menus[i]);
+                Image newMark = Scene.Add<Image>("Canvas-global/DocumentRoot/" + icons[i] + "/IMAGE_new");
+                newMark.sprite = Scene.Sprite("icon_new");
+                global.iconList[i].newMark = newMark.gameObject;
+            }
+
             // GameManager
             GameManager gm = Scene.Add<GameManager>("GameManager");
             gm.refFeverCanvas = Scene.Add<Canvas>("Canvas-fever");
@@ -37,21 +53,6 @@ namespace Host
             goodsMove.image = goodsObj.AddComponent<Image>();
             goodsMove.goalObjectName = "Canvas-global/DocumentRoot/BUTTON_book";
             goods.goodsObj = goodsObj;
-
-            // bottom menu icons: 0 stock, 1 facility, 2 gacha, 3 book, 4 shop
-            Scene.Add<Canvas>("Canvas-global");
-            globalViewObserver global = Scene.Add<globalViewObserver>("Canvas-global/ViewObserver");
-            string[] icons = { "BUTTON_stock", "BUTTON_facility", "BUTTON_gacha", "BUTTON_book", "BUTTON_shop" };
-            string[] menus = { "Canvas-stock", "Canvas-facility", "Canvas-gacha", "Canvas-book", "Canvas-shop" };
-            global.iconList = new globalViewObserver.Icon[icons.Length];
-            for (int i = 0; i < icons.Length; i++)
-            {
-                global.iconList[i].refIcon = Btn("Canvas-global/DocumentRoot/" + icons[i]);
-                global.iconList[i].activateCanvas = Scene.Add<Canvas>(menus[i]);
-                Image newMark = Scene.Add<Image>("Canvas-global/DocumentRoot/" + icons[i] + "/IMAGE_new");
-                newMark.sprite = Scene.Sprite("icon_new");
-                global.iconList[i].newMark = newMark.gameObject;
-            }
 
             BuildFacility();
             BuildShop(gm);
@@ -135,12 +136,14 @@ namespace Host
             Scene.Add<Text>(node, "TEXT_captionList/text_captionList");
             Scene.Add<Text>(node, "SECTION_coin/TEXT_coinNumber/text_coinNumber");
             Scene.Add<Text>(node, "TEXT_listInfo/text_listInfo");
-            Scene.Add<Text>(node, "SECTION_lock/TEXT_releaseInfo/text_releaseInfo");
             Scene.Add<Image>(node, "IMAGE_listBG/image_listBG01");
             Scene.Add<Image>(node, "IMAGE_facility/image_facility01");
             Btn(node, "BUTTON_buy");
             Scene.Add<Image>(node, "IMAGE_bought").sprite = Scene.Sprite("facility_bought");
             Scene.Add<Image>(node, "IMAGE_ButtonGrayOut").sprite = Scene.Sprite("facility_grayOut");
+            // the lock panel lies over the whole row, its buy button too
+            Scene.Add<Image>(node, "SECTION_lock").rectTransform.sizeDelta = view.refNode.sizeDelta;
+            Scene.Add<Text>(node, "SECTION_lock/TEXT_releaseInfo/text_releaseInfo");
 
             view.refReverseArrow = Scene.Obj(root + "BUTTON_arrowLeft/btn_arrow");
             view.refMoneyText = Scene.Add<Text>(root + "SECTION_coin/TEXT_coinNumber/text_coinNumber");

@@ -1,4 +1,4 @@
-// Scene part: sound, time, notifications, screenshot and share, the ad objects and windows, the SDK receivers and small debug tools.
+// Scene part: sound, time, the ad objects and windows, the SDK receivers and small debug tools.
 using UnityEngine;
 using UnityEngine.UI;
 using Pririmex;
@@ -13,18 +13,6 @@ namespace Host
         {
             BuildSound();
             Scene.Add<TimeManager>("TimeManager");
-
-            LocalNotification notification = Scene.Add<LocalNotification>("LocalNotification");
-            Scene.Add<GameManager>("GameManager").localNotification = notification;
-
-            // Screenshot and share live on the SnsManager object; the taken screenshot opens SnsManager's share window.
-            SnsManager sns = Scene.Add<SnsManager>("SnsManager");
-            sns.screenShot = Scene.Add<ScreenShot>("SnsManager");
-            sns.postSNS = Scene.Add<PostSNS>("SnsManager");
-            if (sns.screenShot.takenScreenShotEvent == null) sns.screenShot.takenScreenShotEvent = new ScreenShotEvent();
-            if (sns.screenShot.takenScreenShotEvent.GetPersistentEventCount() == 0)
-                sns.screenShot.takenScreenShotEvent.AddPersistentListener(sns.OnTakenScreenShot);
-
             BuildAds();
 
             Scene.Add<CloudMessaging>("CloudMessaging");
@@ -112,7 +100,6 @@ namespace Host
             adIcon.refAdWindow = window;
             adIcon.charImageMain = Scene.Add<Image>(icon + "/IMAGE_char");
             adIcon.charImage = Chars("adIcon_char");
-            adIcon.time = 45f;
             iconButton.onClick.AddPersistentListener(adIcon.OnClick);
 
             window.gameObject.SetActive(false);

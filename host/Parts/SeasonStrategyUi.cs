@@ -101,13 +101,8 @@ namespace Host
 
             // the two sides: the camera goes to the shown side's base point (shop at x 0, road one screen to the right)
             BGManager bg = Scene.Add<BGManager>("BGManager");
-            if (bg.basePoint == null || bg.basePoint.Length < 2) bg.basePoint = new GameObject[2];
-            if (bg.basePoint[(int)BGManager.BG.SHOP] == null) bg.basePoint[(int)BGManager.BG.SHOP] = Scene.Obj("Game/BG/basePoint_SHOP");
-            if (bg.basePoint[(int)BGManager.BG.ROAD] == null)
-            {
-                bg.basePoint[(int)BGManager.BG.ROAD] = Scene.Obj("Game/BG/basePoint_ROAD");
-                bg.basePoint[(int)BGManager.BG.ROAD].transform.position = new Vector3(640f, 0f, 0f);
-            }
+            bg.basePoint = new[] { Scene.Obj("Game/BG/basePoint_SHOP"), Scene.Obj("Game/BG/basePoint_ROAD") };
+            bg.basePoint[(int)BGManager.BG.ROAD].transform.position = new Vector3(640f, 0f, 0f);
         }
 
         static void BuildSeason()
@@ -148,7 +143,6 @@ namespace Host
                 for (int c = 0; c < 6; c++) Scene.Add<Image>(group, "image_" + names[i] + (c + 1).ToString("D2")).sprite = Scene.Sprite("transition_" + names[i]);
                 transition.seasonGrpObj[i] = group;
             }
-            transition.time = 4.93f;
             transition.onChange = new UnityEvent();
             transition.onEnd = new UnityEvent();
             transition.onChange.AddPersistentListener(season.transtionMax);
@@ -265,9 +259,8 @@ namespace Host
             SnsManager sns = Comp<SnsManager>(obj);
             sns.screenShot = Comp<Pririmex.ScreenShot>(obj);
             sns.postSNS = Comp<Pririmex.PostSNS>(obj);
-            if (sns.screenShot.takenScreenShotEvent == null) sns.screenShot.takenScreenShotEvent = new Pririmex.ScreenShotEvent();
-            if (sns.screenShot.takenScreenShotEvent.GetPersistentEventCount() == 0)
-                sns.screenShot.takenScreenShotEvent.AddPersistentListener(sns.OnTakenScreenShot);
+            sns.screenShot.takenScreenShotEvent = new Pririmex.ScreenShotEvent();
+            sns.screenShot.takenScreenShotEvent.AddPersistentListener(sns.OnTakenScreenShot);
 
             Scene.Add<Canvas>("Canvas-screenShot");
             Scene.Add<screenShotViewObserver>("Canvas-screenShot/ViewObserver");

@@ -49,6 +49,32 @@ namespace UnityEngine.StandIn
             return handled;
         }
 
+        // The raycast as Unity's GraphicRaycaster sorts it: of the raycast targets drawn after go in its parent whose rect covers
+        // go's, the topmost takes the tap; with none, go does. Without layout, an element of go's size sits where go sits, so only a
+        // larger rect lies over it, and elements of other parents share a place only by chance.
+        public static GameObject Raycast(GameObject go)
+        {
+            RectTransform own = go.GetComponent<RectTransform>();
+            Transform parent = go.transform.parent;
+            GameObject top = go;
+            bool after = false;
+            for (int i = 0; own != null && parent != null && i < parent.childCount; i++)
+            {
+                Transform t = parent.GetChild(i);
+                if (after && t.gameObject.activeInHierarchy && t.GetComponent<Graphic>() is Graphic g && g.isActiveAndEnabled && g.raycastTarget && Covers(g.rectTransform, own)) top = t.gameObject;
+                after |= t == go.transform;
+            }
+            return top;
+        }
+
+        static bool Covers(RectTransform over, RectTransform under)
+        {
+            Rect a = over.rect, b = under.rect;
+            Vector3 p = over.position, q = under.position;
+            return p.x + a.xMin <= q.x + b.xMin && p.x + a.xMax >= q.x + b.xMax && p.y + a.yMin <= q.y + b.yMin && p.y + a.yMax >= q.y + b.yMax
+                && a.width * a.height > b.width * b.height;
+        }
+
         // The raycast reaches go when it is active and has no graphic, or a graphic that is a raycast target.
         static bool Hit(GameObject go)
         {

@@ -16,9 +16,8 @@ namespace UnityEngine
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = clip != null; }
         public void Stop() { isPlaying = false; }
-        public int oneShots { get; private set; }        // stand-in addition: one-shots played, and the last one's clip
-        public AudioClip lastOneShot { get; private set; }
-        public void PlayOneShot(AudioClip clip) { oneShots++; lastOneShot = clip; }
+        public readonly List<AudioClip> oneShots = new List<AudioClip>(); // stand-in addition: the one-shots played
+        public void PlayOneShot(AudioClip clip) { oneShots.Add(clip); }
         public void PlayOneShot(AudioClip clip, float volumeScale) { PlayOneShot(clip); }
     }
 
