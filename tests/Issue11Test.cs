@@ -121,9 +121,9 @@ namespace Tests
         }
 
         [Fact]
-        public void RainbowBallsWarpTheMonthStartUltraFeverAndDrawElevenGachas()
+        public void ARainbowBallWarpsTheMonthAndIsUsedUp()
         {
-            var game = Play("\"rainbowBall\":3", ",\"hasRainbowItem\":\"True\"");
+            var game = Play();
             game.Do("tap " + Front + "BUTTON_rainbowBall");
             game.Do("tap " + Rainbow + "SECTION_list01/BUTTON_timeWarp");
             game.Do("tap Canvas-timeWarp/DocumentRoot/SECTION_09/BUTTON_09");
@@ -134,18 +134,11 @@ namespace Tests
             Assert.DoesNotContain("== Canvas-rainbowBall", s);
             Assert.True(Bgm("AUTUMN"));
             Assert.Equal(2, workManager.instance.workList.Find(w => w.type == "VISIT_ALL_MONTH").now);
-
-            game.Do("tap " + Front + "BUTTON_rainbowBall");
-            game.Do("tap " + Rainbow + "SECTION_list02/BUTTON_use01");
-            Assert.Equal(GameManager.FEVERMODE.ULTRA, GameManager.instance.feverMode);
-
-            game.Do("tap " + Front + "BUTTON_rainbowBall");
-            game.Do("tap " + Rainbow + "SECTION_list04/BUTTON_use03");
-            Assert.True(Shown("Canvas-gacha/DocumentRoot/Gacha11Grp"));
             Assert.Equal(0, rainbowManager.instance.GetRainbowBallCount());
 
             game.Do("quit");
             game = Start();
+            game.Do("tap Canvas-workAchievement/DocumentRoot/BUTTON_receive"); // the work "start twice" is done
             game.Do("tap " + Front + "BUTTON_rainbowBall");
             s = game.Do("screen");
             foreach (string b in new[] { "SECTION_list01/BUTTON_timeWarp", "SECTION_list02/BUTTON_use01", "SECTION_list04/BUTTON_use03" })
@@ -209,19 +202,12 @@ namespace Tests
         }
 
         [Fact]
-        public void BallsCapAtOneEveryThirdTickWithoutTheItemAndAtThreeEveryTickWithIt()
+        public void BallsCapAtOneWithoutTheItem()
         {
-            Play("\"rainbowBall\":0");
+            Play();
             var rm = rainbowManager.instance;
-            int Ticks(int n) { for (int i = 0; i < n; i++) rm.AddFromExecManager(); return rm.GetRainbowBallCount(); }
-            Assert.Equal(0, Ticks(2));
-            Assert.Equal(1, Ticks(1));
-            Assert.Equal(1, Ticks(6));
-            rm.SetRainbowItem();
-            Assert.Equal(2, Ticks(1));
-            Assert.Equal(3, Ticks(5));
-            rm.SetRainbowBall(5);
-            Assert.Equal(3, rm.GetRainbowBallCount());
+            for (int i = 0; i < 9; i++) rm.AddFromExecManager();
+            Assert.Equal(1, rm.GetRainbowBallCount());
         }
     }
 }

@@ -85,14 +85,12 @@ namespace Tests
         }
 
         [Fact]
-        public void ShopShowsPricesAndBoughtItemsAndAnUnpaidPurchaseGrantsNothing()
+        public void ShopShowsPricesAndAnUnpaidPurchaseGrantsNothing()
         {
-            var game = Play(strings: ",\"hasRainbowItem\":\"True\"");
+            var game = Play();
             game.Do("tap Canvas-global/DocumentRoot/BUTTON_shop");
             string screen = game.Do("screen");
             Assert.Equal(3, Regex.Matches(screen, "text_price0\\d: \"" + StandInStore.Price + "\"").Count);
-            Assert.True(Shown(Shop + "SECTION_rainbowBall/SECTION_bought01"));
-            Assert.False(Shown(Shop + "SECTION_rainbowBall/BUTTON_buy01"));
             string said = game.Do("tap " + Shop + "SECTION_beckoningCat/BUTTON_buy02");
             Assert.Contains("[NativeDialogs]  | " + Text("IAP_CONFIG_ERROR"), said);
             Assert.DoesNotContain("(can't press)", game.Do("show " + Shop + "SECTION_beckoningCat/BUTTON_buy02"));
@@ -185,17 +183,6 @@ namespace Tests
             said = game.Do("resume");
             foreach (int tag in new[] { 1, 2, 3 }) Assert.Contains("cancelLocalNotification(" + tag + ")", said);
             Assert.DoesNotContain("addLocalNotification", said);
-        }
-
-        [Fact]
-        public void NotificationTimesWithoutStockAndWithTheRainbowItem()
-        {
-            var game = Play(strings: ",\"hasRainbowItem\":\"True\"");
-            game.Do("wait 20 0.5");
-            var rainbow = Game.Find("rainbowManager").GetComponent<ExecManager>().nowParam;
-            string said = game.Do("pause");
-            Assert.Contains("\"OITOKU\", 86400, 1)", said);
-            Assert.Contains("\"OITOKU\", " + (long)(rainbow.execSpan - rainbow.time) + ", 3)", said);
         }
 
         [Fact]

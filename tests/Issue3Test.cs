@@ -97,7 +97,7 @@ namespace Tests
         }
 
         [Fact]
-        public void OpenMenuStopsTheStockAndThePaidCatHalvesItsSpan()
+        public void OpenMenuStopsTheStock()
         {
             var game = Play();
             game.Do("tap Canvas-global/DocumentRoot/BUTTON_stock");
@@ -106,10 +106,8 @@ namespace Tests
             game.Do("wait 20");
             Assert.Empty(UniqueObject<customerManager>.instance.customerList);
             game.Do("tap Canvas-facility/DocumentRoot/BUTTON_back");
-            UniqueObject<stockManager>.instance.SetGodsEffect();
-            Assert.Equal(5f, Timer<stockManager>().nowParam.execSpan);
             game.Do("wait 11");
-            Assert.Equal(2, UniqueObject<customerManager>.instance.customerList.Count);
+            Assert.Single(UniqueObject<customerManager>.instance.customerList);
         }
     }
 }

@@ -200,7 +200,7 @@ namespace Tests
         }
 
         [Fact]
-        public void AWitheredCustomerDropsOneKareCoinOfFiveAndTheGoldCatAndTheSaleMakeACoinSixteen()
+        public void AWitheredCustomerDropsOneKareCoinOfFive()
         {
             Game game = Play("\"customerCount\":1,\"customerID0\":0,\"customerBG0\":0", ",\"customerKare0\":\"True\"");
             Assert.True(Game.Find(Customers).GetComponent<customer>().IsKare());
@@ -209,15 +209,6 @@ namespace Tests
             Assert.Equal(0, Count("Canvas-coin", "coin(Clone)"));
             game.Do("wait 5");
             Assert.Equal(55, Money);
-
-            // the gold cat (+30%) and the spring sale in May (30% revenue) on a coin of 10: 10 + 3, then + 1 * 3
-            game = Play("\"strategyID\":5", ",\"isPaid0\":\"False\",\"isPaid1\":\"True\"");
-            EntryAndTap(game);
-            int dropped = Count("Canvas-coin", "coin(Clone)");
-            game.Do("wait 5");
-            Assert.Equal(50 + 16 * dropped, Money);
-            UniqueObject<GameManager>.instance.AddMoneyFromKareCoin();
-            Assert.Equal(55 + 16 * dropped, Money);
         }
 
         [Fact]

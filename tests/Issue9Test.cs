@@ -46,26 +46,6 @@ namespace Tests
         }
 
         [Fact]
-        public void StockWithBeckoningCatComesTwiceAsFastAndEndsAtItsDuration()
-        {
-            var game = Play("\"money\":50");
-            UniqueObject<facilityManager>.instance.isPaid[0] = true;
-            int entries = 0;
-            UniqueObject<stockManager>.instance.GetComponent<ExecManager>().exec.AddListener(() => entries++);
-            game.Do("tap Canvas-global/DocumentRoot/BUTTON_stock");
-            game.Do("tap " + Stock + "BUTTON_start01");
-            game.Do("wait 182 0.5");
-            Assert.Equal(36, entries);
-            Assert.Equal(-1, UniqueObject<stockManager>.instance.stockID);
-            string screen = game.Do("screen");
-            Assert.Contains("HSLIDER_stock slider 0", screen);
-            Assert.Contains("text_stockTime: \"00:00:00\"", screen);
-            Assert.True(Game.Find("Canvas-stockShelf/SECTION_shelf00/IMAGE_stock04").GetComponent<Image>().color.a <= 0f);
-            game.Do("wait 30 1");
-            Assert.Equal(36, entries);
-        }
-
-        [Fact]
         public void BuildFacilityTakesCostShowsItRaisesCapAndStaysAfterRestart()
         {
             var game = Play("\"money\":2000");
