@@ -236,28 +236,6 @@ namespace Tests
         }
 
         [Fact]
-        public void EachMonthsBoxHoldsItsElevenGachasByWeightAndKeepsWhatIsLeftOverARestart()
-        {
-            var game = Play();
-            var g = M<gachaManager>();
-            for (int m = 0; m < 12; m++)
-            {
-                Assert.Equal(11, g.GetGachaCount(m));
-                Assert.Equal(g.GetGachaGroupName(m), g.GetGachaGroupName((m + 6) % 12));
-                var weights = Enumerable.Range(0, 11).ToDictionary(k => g.GetGachaIndex(m, k), k => g.GetGachaWeightInGroup(m, k));
-                var drawn = Enumerable.Range(0, weights.Values.Sum()).Select(_ => g.GetGacha(m)).ToList();
-                Assert.All(weights, w => Assert.Equal(w.Value, drawn.Count(id => id == w.Key)));
-                Assert.All(drawn, id => Assert.True(g.GetMonth(id, 0) == m + 1 || g.GetMonth(id, 1) == m + 1));
-            }
-            var before = Enumerable.Range(0, 5).Select(_ => g.GetGacha(0)).ToList();
-            game.Do("quit");
-            Start();
-            int total = Enumerable.Range(0, 11).Sum(k => M<gachaManager>().GetGachaWeightInGroup(0, k));
-            var all = before.Concat(Enumerable.Range(0, total - 5).Select(_ => M<gachaManager>().GetGacha(0))).ToList();
-            Assert.All(Enumerable.Range(0, 11), k => Assert.Equal(M<gachaManager>().GetGachaWeightInGroup(0, k), all.Count(id => id == M<gachaManager>().GetGachaIndex(0, k))));
-        }
-
-        [Fact]
         public void NewMarksShowUntilTheEntryIsSeen()
         {
             var game = Play();

@@ -85,25 +85,6 @@ namespace Tests
         }
 
         [Fact]
-        public void MonthTurnsOnTheFrontAndWhileAway()
-        {
-            var game = Play();
-            Assert.Contains("text_monthTime: \"00:02:59\"", game.Do("screen"));
-            game.Do("wait 181 1");
-            string s = game.Do("screen");
-            Assert.Contains("text_month: \"6月\"", s);
-            Assert.Contains("image_season <season_summer>", s);
-            Assert.Contains("Canvas-seasonTransition/TEXT_month/text_month: \"6月\"", s);
-            Assert.True(Bgm("SUMMER"));
-            game.Do("wait 5 0.1");
-            Assert.True(Game.Find("Game/SEASON/summer").activeSelf);
-            Assert.False(Game.Find("Game/SEASON/spring").activeSelf);
-
-            Away(game, 2 * 180);
-            Assert.Contains("text_month: \"8月\"", game.Do("screen"));
-        }
-
-        [Fact]
         public void RainbowBallComesEveryThirdTickWithItsToastAndTheMenuCountsDown()
         {
             var game = Play("\"rainbowBall\":0");

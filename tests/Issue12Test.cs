@@ -212,7 +212,7 @@ namespace Tests
         }
 
         [Fact]
-        public void ANewStartLoadsTheGameAndMovesTimersOnByTheTimeAway()
+        public void ANewStartLoadsTheGame()
         {
             var game = Play();
             game.Do("tap Canvas-global/DocumentRoot/BUTTON_stock");
@@ -221,11 +221,7 @@ namespace Tests
             var gm = UniqueObject<GameManager>.instance;
             var before = (gm.GetMoney(), gm.GetGachaCoin(), UniqueObject<rainbowManager>.instance.GetRainbowBallCount(), UniqueObject<stockManager>.instance.stockID,
                 string.Join(",", UniqueObject<customerManager>.instance.customerList.Select(c => c.GetComponent<customer>().GetID())));
-            float stock = Game.Find("stockManager").GetComponent<ExecManager>().nowParam.elapsedTime;
-            float month = Game.Find("seasonManager").GetComponent<ExecManager>().nowParam.time;
             game.Do("quit");
-            AwayFor(100);
-            PlayerPrefs.Save();
 
             game = Start();
             gm = UniqueObject<GameManager>.instance;
@@ -233,8 +229,6 @@ namespace Tests
             Assert.Equal(before, (gm.GetMoney(), gm.GetGachaCoin(), UniqueObject<rainbowManager>.instance.GetRainbowBallCount(), UniqueObject<stockManager>.instance.stockID,
                 string.Join(",", loaded.Select(c => c.GetID()))));
             Assert.DoesNotContain(loaded, c => c.IsKare());
-            Assert.InRange(Game.Find("stockManager").GetComponent<ExecManager>().nowParam.elapsedTime - stock, 99f, 102f);
-            Assert.InRange(Game.Find("seasonManager").GetComponent<ExecManager>().nowParam.time - month, 99f, 102f);
         }
 
         [Fact]

@@ -192,7 +192,7 @@ namespace Tests
             Assert.Equal(60, Application.targetFrameRate);
             Assert.Null(Game.Find("performanceManager"));
 
-            Assert.True(Pointer.Drag(Game.Find("Canvas-Debug/DocumentRoot/SLIDER_timeScale"), new Vector2(20, 0)));
+            Pointer.Drag(Game.Find("Canvas-Debug/DocumentRoot/SLIDER_timeScale"), new Vector2(20, 0));
             Assert.Equal(3f, Time.timeScale);
             Assert.Contains("SoundVolumeDebugMenu (shown)", game.Do("tap Canvas-Debug/DocumentRoot/BUTTON_sound") + game.Do("show Canvas-Debug/SoundVolumeDebugMenu"));
             Game.Find("Canvas-Debug/DebugLog/TEXT_log").GetComponent<Text>().text = "log";

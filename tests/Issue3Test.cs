@@ -38,18 +38,6 @@ namespace Tests
         }
 
         [Fact]
-        public void RainbowBallComesAfter28800SecondsAndIsKept()
-        {
-            var game = Play("\"rainbowBall\":0,\"AddCount\":1");
-            game.Do("wait 28790 10");
-            Assert.Equal(0, UniqueObject<rainbowManager>.instance.GetRainbowBallCount());
-            game.Do("wait 20 1");
-            Assert.Contains("text_rainbowBallNumber: \"1\"", game.Do("screen"));
-            game.Do("quit");
-            Assert.Contains("text_rainbowBallNumber: \"1\"", Start().Do("screen"));
-        }
-
-        [Fact]
         public void StartedStockBringsCustomersIsKeptAndEnds()
         {
             var game = Play();

@@ -1,29 +1,20 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Text.RegularExpressions;
 using Host;
 using UnityEngine;
 using Xunit;
 
 namespace Tests
 {
-    // The debug list, the lottery (RandomEntry) and the gacha box (BoxGacha); the customers, the draw, the telephone,
-    // the price colours and the cat are tested with their jobs (Issue8, Issue10, Issue11, Issue9).
+    // The lottery (RandomEntry) and the gacha box (BoxGacha); the debug list, the customers, the draw, the telephone,
+    // the price colours and the cat are tested with their jobs (Issue13, Issue8, Issue10, Issue11, Issue9).
     public class Issue4Test : GameTest
     {
         static List<int> MonthIds(int month)
         {
             gachaManager gacha = UniqueObject<gachaManager>.instance;
             return Enumerable.Range(0, gacha.GetGachaCount(month)).Select(k => gacha.GetGachaIndex(month, k)).ToList();
-        }
-
-        [Fact]
-        public void DebugMenuListsItsEighteenFunctions()
-        {
-            var game = Play(debug: true);
-            game.Do("tap Canvas-Debug/DocumentRoot/BUTTON_debug");
-            Assert.Equal(18, Regex.Matches(game.Do("screen"), "\\[Canvas-Debug/DocumentRoot/ScrollView/Viewport/Content/debugFunction\\(Clone\\)#\\d+\\]").Count);
         }
 
         [Fact]

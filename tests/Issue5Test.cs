@@ -1,12 +1,12 @@
 using System.IO;
 using Host;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 namespace Tests
 {
-    // The ads: the interstitial on menu close, the ad window's reward video, and the house ad scene.
+    // The ads: the interstitial on menu close, the ad icon, and the house ad scene; the icon's reward video is tested with
+    // the fever it starts (Issue8), the debug menu's with the debug menu (Issue13).
     public class Issue5Test : GameTest
     {
         const string Icon = "Canvas-main_front/DocumentRoot/BUTTON_adIcon";
@@ -21,30 +21,13 @@ namespace Tests
         }
 
         [Fact]
-        public void AdIconSlidesInAndItsVideoStartsANormalFever()
+        public void AdIconSlidesIn()
         {
             var game = Play();
             game.Do("wait 44 0.5");
             Assert.Equal(400f, Game.Find(Icon).transform.localPosition.x);
             game.Do("wait 3 0.5");
             Assert.Equal(250f, Game.Find(Icon).transform.localPosition.x);
-            game.Do("tap " + Icon);
-            Assert.Contains("[Canvas-windowAd/DocumentRoot/BUTTON_watch]", game.Do("screen"));
-            game.Do("tap Canvas-windowAd/DocumentRoot/BUTTON_watch");
-            Assert.Equal(GameManager.FEVERMODE.NORMAL, UniqueObject<GameManager>.instance.feverMode);
-            Assert.False(Game.Find("Canvas-windowAd").activeSelf);
-            Assert.Contains("Canvas-fever/DocumentRoot/TEXT_fever01: \"FEVER\"", game.Do("screen"));
-        }
-
-        [Fact]
-        public void DebugRewardVideoStartsANormalFeverThroughAdRewardManager()
-        {
-            var game = Play(debug: true);
-            game.Do("tap Canvas-Debug/DocumentRoot/BUTTON_debug");
-            Assert.Contains("動画再生", Game.Find("Canvas-Debug/DocumentRoot/ScrollView/Viewport/Content/debugFunction(Clone)#13").GetComponentInChildren<Text>().text);
-            string said = game.Do("tap Canvas-Debug/DocumentRoot/ScrollView/Viewport/Content/debugFunction(Clone)#13");
-            Assert.Contains("[AdReward] completeDelegate key = AD_REWARD_WEIGHT_APPLOVIN result = REWARDED", said);
-            Assert.Equal(GameManager.FEVERMODE.NORMAL, UniqueObject<GameManager>.instance.feverMode);
         }
 
         [Fact]
@@ -56,10 +39,10 @@ namespace Tests
             game.Do("wait 1");
             Assert.False(controller.IsValid());
             controller.Show();
-            string said = game.Do("wait 1");
-            Assert.Contains("HouseAd setParam adId = house01 storeUrl = https://store.example/app", said);
+            game.Do("wait 1");
             Assert.True(controller.IsValid());
-            Assert.Contains("https://store.example/app", game.Do("tap Canvas-HouseAd/DocumentRoot/BUTTON_store"));
+            Assert.Contains("[Canvas-HouseAd/DocumentRoot/BUTTON_store]", game.Do("screen"));
+            Assert.Contains("[OpenURL] https://store.example/app", game.Do("tap Canvas-HouseAd/DocumentRoot/BUTTON_store"));
         }
     }
 }
