@@ -10,12 +10,6 @@ namespace UnityEngine.StandIn
         // A tap on go: PointerDown at the press, then PointerUp and PointerClick at the release, to the handlers on go (or its
         // nearest parent that has them), as Unity's input module does. A Button fires onClick only when active and interactable.
         // True if anything handled it.
-        public static bool Tap(GameObject go)
-        {
-            bool down = Down(go);
-            return Up(go) | down;
-        }
-
         public static bool Down(GameObject go)
         {
             if (!Hit(go)) return false;

@@ -14,16 +14,8 @@ namespace UnityEngine.Events
     [Serializable]
     public abstract class UnityEventBase
     {
-        // A call: the delegate, and for an inspector call with a fixed argument, that argument.
-        internal sealed class Call
-        {
-            public Delegate target;
-            public bool hasArgument;
-            public object argument;
-        }
-
-        internal List<Call> m_PersistentCalls = new List<Call>();   // wired in the inspector
-        internal List<Call> m_Calls = new List<Call>();             // AddListener
+        internal List<Delegate> m_PersistentCalls = new List<Delegate>();   // wired in the inspector
+        internal List<Delegate> m_Calls = new List<Delegate>();             // AddListener
 
         public int GetPersistentEventCount() { return m_PersistentCalls.Count; }
 
@@ -32,35 +24,22 @@ namespace UnityEngine.Events
         // Stand-in addition: an inspector listener that takes no event argument.
         public void AddPersistentListener(UnityAction call) { AddCall(m_PersistentCalls, call); }
 
-        // Stand-in addition: an inspector listener called with a fixed argument (Unity's static parameter).
-        public void AddPersistentListener<TArg>(UnityAction<TArg> call, TArg argument)
-        {
-            m_PersistentCalls.Add(new Call { target = call, hasArgument = true, argument = argument });
-        }
-
-        internal static void AddCall(List<Call> list, Delegate d)
+        internal static void AddCall(List<Delegate> list, Delegate d)
         {
             if (d == null) return;
-            list.Add(new Call { target = d });
-        }
-
-        internal void RemoveCall(Delegate d)
-        {
-            m_Calls.RemoveAll(c => c.target.Equals(d));
+            list.Add(d);
         }
 
         // Persistent calls first, then runtime calls; a call whose target object was destroyed is skipped (as Unity).
         internal void InvokeCalls(object[] args)
         {
-            List<Call> calls = new List<Call>(m_PersistentCalls);
+            List<Delegate> calls = new List<Delegate>(m_PersistentCalls);
             calls.AddRange(m_Calls);
-            foreach (Call c in calls)
+            foreach (Delegate c in calls)
             {
-                object t = c.target.Target;
-                if (t is Object uo && uo == null) continue;
-                if (c.hasArgument) Call_(c.target, new object[] { c.argument });
-                else if (c.target is UnityAction a) a();
-                else Call_(c.target, args);
+                if (c.Target is Object uo && uo == null) continue;
+                if (c is UnityAction a) a();
+                else Call_(c, args);
             }
         }
 
@@ -77,9 +56,9 @@ namespace UnityEngine.Events
         internal UnityEventBase CloneWith(Func<object, object> remap)
         {
             UnityEventBase copy = (UnityEventBase)Activator.CreateInstance(GetType(), true);
-            foreach (Call c in m_PersistentCalls)
+            foreach (Delegate c in m_PersistentCalls)
             {
-                Delegate d = c.target;
+                Delegate d = c;
                 object oldTarget = d.Target;
                 if (oldTarget != null)
                 {
@@ -87,7 +66,7 @@ namespace UnityEngine.Events
                     if (!ReferenceEquals(newTarget, oldTarget))
                         d = Delegate.CreateDelegate(d.GetType(), newTarget, d.Method);
                 }
-                copy.m_PersistentCalls.Add(new Call { target = d, hasArgument = c.hasArgument, argument = c.argument });
+                copy.m_PersistentCalls.Add(d);
             }
             return copy;
         }
@@ -97,7 +76,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) { AddCall(m_Calls, call); }
-        public void RemoveListener(UnityAction call) { RemoveCall(call); }
         public void Invoke() { InvokeCalls(Array.Empty<object>()); }
     }
 
@@ -105,7 +83,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) { AddCall(m_Calls, call); }
-        public void RemoveListener(UnityAction<T0> call) { RemoveCall(call); }
         public void AddPersistentListener(UnityAction<T0> call) { AddCall(m_PersistentCalls, call); }
         public void Invoke(T0 arg0) { InvokeCalls(new object[] { arg0 }); }
     }
@@ -114,7 +91,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0, T1> : UnityEventBase
     {
         public void AddListener(UnityAction<T0, T1> call) { AddCall(m_Calls, call); }
-        public void RemoveListener(UnityAction<T0, T1> call) { RemoveCall(call); }
         public void AddPersistentListener(UnityAction<T0, T1> call) { AddCall(m_PersistentCalls, call); }
         public void Invoke(T0 arg0, T1 arg1) { InvokeCalls(new object[] { arg0, arg1 }); }
     }
@@ -123,7 +99,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0, T1, T2> : UnityEventBase
     {
         public void AddListener(UnityAction<T0, T1, T2> call) { AddCall(m_Calls, call); }
-        public void RemoveListener(UnityAction<T0, T1, T2> call) { RemoveCall(call); }
         public void AddPersistentListener(UnityAction<T0, T1, T2> call) { AddCall(m_PersistentCalls, call); }
         public void Invoke(T0 arg0, T1 arg1, T2 arg2) { InvokeCalls(new object[] { arg0, arg1, arg2 }); }
     }

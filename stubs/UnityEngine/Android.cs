@@ -18,8 +18,6 @@ namespace UnityEngine
 
         public void Call(string methodName, params object[] args) => Print(methodName, args);
         public T Call<T>(string methodName, params object[] args) { Print(methodName, args); return default; }
-        public void CallStatic(string methodName, params object[] args) => Print(methodName, args);
-        public T CallStatic<T>(string methodName, params object[] args) { Print(methodName, args); return default; }
         public T Get<T>(string fieldName) { PrintField(fieldName, ""); return Default<T>(fieldName); }
         public void Set<T>(string fieldName, T val) => PrintField(fieldName, " = " + Args(new object[] { val }));
         public T GetStatic<T>(string fieldName) { PrintField(fieldName, ""); return Default<T>(fieldName); }

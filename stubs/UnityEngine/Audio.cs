@@ -1,11 +1,10 @@
-// Stand-in for AudioSource, AudioClip, Animation and Animator (Unity can't be had here); only the members src/ calls.
+// Stand-in for AudioSource, AudioClip and Animation (Unity can't be had here); only the members src/ calls.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public sealed class AudioClip : Object
     {
-        public float length { get; set; } = 1f;
     }
 
     public sealed class AudioSource : Behaviour
@@ -26,13 +25,10 @@ namespace UnityEngine
     public sealed class Animation : Behaviour
     {
         public List<GameObject> turnsOn = new List<GameObject>();
-        public bool isPlaying { get; private set; }
         public bool Play()
         {
             foreach (var go in turnsOn) if (go != null) go.SetActive(true);
-            isPlaying = true;
             return true;
         }
-        public void Stop() { isPlaying = false; }
     }
 }

@@ -11,7 +11,6 @@ namespace UnityEngine
     {
         internal enum WaitKind { None, Frame, Time, EndOfFrame, Condition }
         internal MonoBehaviour m_Owner;
-        internal IEnumerator m_Routine;
         internal string m_MethodName;
         internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
         internal bool m_Done;

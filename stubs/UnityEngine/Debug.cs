@@ -52,7 +52,6 @@ namespace UnityEngine
         public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
         public static string identifier => "jp.co.pririmex.oitoku";
         public static string productName => "OITOKU";
-        public static string version => "1.0";
         public static int targetFrameRate { get; set; } = -1;
         public static string temporaryCachePath => Folder("cache");
         static string Folder(string kind)

@@ -23,7 +23,6 @@ namespace UnityEngine
         internal static readonly List<string> s_LoadedScenes = new List<string>();
 
         static readonly List<Object> s_DestroyQueue = new List<Object>();
-        static readonly List<(Object obj, double due)> s_DelayedDestroy = new List<(Object, double)>();
         static readonly List<InvokeEntry> s_Invokes = new List<InvokeEntry>();
         static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
         internal static readonly List<(string name, AsyncOperation op)> s_PendingLoads = new List<(string, AsyncOperation)>();
@@ -242,7 +241,7 @@ namespace UnityEngine
             bool on = !mb.m_Destroyed && mb.m_Awoken && go.activeInHierarchy && mb.m_Enabled;
             if (on && !mb.m_EnableCalled) { mb.m_EnableCalled = true; Call(mb, "OnEnable", null); }
             else if (!on && mb.m_EnableCalled) { mb.m_EnableCalled = false; Call(mb, "OnDisable", null); }
-            if (!go.activeInHierarchy) StopCoroutines(mb, c => true);
+            if (!go.activeInHierarchy) StopCoroutines(mb);
         }
 
         // ---------- Instantiate ----------
@@ -391,11 +390,9 @@ namespace UnityEngine
         }
 
         // ---------- Destroy ----------
-        internal static void Destroy(Object obj, float t)
+        internal static void Destroy(Object obj)
         {
-            if (Object.IsNull(obj)) return;
-            if (t > 0) s_DelayedDestroy.Add((obj, Time.s_Time + t));
-            else if (!s_DestroyQueue.Contains(obj)) s_DestroyQueue.Add(obj);
+            if (!Object.IsNull(obj) && !s_DestroyQueue.Contains(obj)) s_DestroyQueue.Add(obj);
         }
 
         internal static void DestroyNow(Object obj)
@@ -445,8 +442,8 @@ namespace UnityEngine
             if (c is MonoBehaviour mb)
             {
                 s_Behaviours.Remove(mb);
-                StopCoroutines(mb, x => true);
-                CancelInvoke(mb, null);
+                StopCoroutines(mb);
+                CancelInvokes(mb);
             }
         }
 
@@ -456,8 +453,7 @@ namespace UnityEngine
             if (FindMethod(mb.GetType(), name) == null) { Debug.LogError("Trying to Invoke method: " + mb.GetType().Name + "." + name + " couldn't be called."); return; }
             s_Invokes.Add(new InvokeEntry { mb = mb, name = name, due = Time.s_Time + Math.Max(0f, time), repeat = repeat, seq = ++s_InvokeSeq });
         }
-        internal static void CancelInvoke(MonoBehaviour mb, string name) => s_Invokes.RemoveAll(e => e.mb == (object)mb && (name == null || e.name == name));
-        internal static bool IsInvoking(MonoBehaviour mb, string name) => s_Invokes.Exists(e => e.mb == (object)mb && (name == null || e.name == name));
+        static void CancelInvokes(MonoBehaviour mb) => s_Invokes.RemoveAll(e => e.mb == (object)mb);
 
         static void RunInvokes()
         {
@@ -480,17 +476,17 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + mb.name + "' is inactive!");
                 return null;
             }
-            var co = new Coroutine { m_Owner = mb, m_Routine = routine, m_MethodName = methodName };
+            var co = new Coroutine { m_Owner = mb, m_MethodName = methodName };
             co.m_Stack.Push(routine);
             s_Coroutines.Add(co);
             Step(co);
             return co;
         }
 
-        internal static void StopCoroutines(MonoBehaviour mb, Func<Coroutine, bool> which)
+        static void StopCoroutines(MonoBehaviour mb)
         {
             foreach (var co in s_Coroutines.ToArray())
-                if (co.m_Owner == (object)mb && which(co)) { co.m_Done = true; s_Coroutines.Remove(co); }
+                if (co.m_Owner == (object)mb) { co.m_Done = true; s_Coroutines.Remove(co); }
         }
 
         static void Step(Coroutine co)
@@ -579,8 +575,6 @@ namespace UnityEngine
 
         static void RunDestroys()
         {
-            foreach (var d in s_DelayedDestroy.ToArray())
-                if (d.due <= Time.s_Time + 1e-6) { s_DelayedDestroy.Remove(d); if (!s_DestroyQueue.Contains(d.obj)) s_DestroyQueue.Add(d.obj); }
             for (int pass = 0; pass < 10 && s_DestroyQueue.Count > 0; pass++)
             {
                 var q = s_DestroyQueue.ToArray();
@@ -629,7 +623,7 @@ namespace UnityEngine
                 go.m_Destroyed = true;
             }
             s_All.Clear(); s_Roots.Clear(); s_Behaviours.Clear();
-            s_DestroyQueue.Clear(); s_DelayedDestroy.Clear(); s_Invokes.Clear(); s_Coroutines.Clear(); s_PendingLoads.Clear();
+            s_DestroyQueue.Clear(); s_Invokes.Clear(); s_Coroutines.Clear(); s_PendingLoads.Clear();
             s_LoadedScenes.Clear();
             s_ActiveScene = ""; s_BuildingScene = null; s_Building = false; s_QuitPending = false;
             Time.Reset();

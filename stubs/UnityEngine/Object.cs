@@ -35,12 +35,9 @@ namespace UnityEngine
         public override int GetHashCode() => m_InstanceID;
         public override string ToString() => IsNull(this) ? "null" : name + " (" + GetType().FullName + ")";
 
-        public static void Destroy(Object obj) => Engine.Destroy(obj, 0f);
-        public static void Destroy(Object obj, float t) => Engine.Destroy(obj, t);
+        public static void Destroy(Object obj) => Engine.Destroy(obj);
         public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) => Engine.DestroyNow(obj);
-        public static void DestroyObject(Object obj) => Engine.Destroy(obj, 0f);
-        public static void DestroyObject(Object obj, float t) => Engine.Destroy(obj, t);
+        public static void DestroyObject(Object obj) => Engine.Destroy(obj);
 
         public static void DontDestroyOnLoad(Object target) { }
 

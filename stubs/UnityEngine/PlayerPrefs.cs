@@ -37,7 +37,6 @@ namespace UnityEngine
 
         public static bool HasKey(string key) => S.ints.ContainsKey(key) || S.floats.ContainsKey(key) || S.strings.ContainsKey(key);
         public static void DeleteKey(string key) { S.ints.Remove(key); S.floats.Remove(key); S.strings.Remove(key); }
-        public static void DeleteAll() { s_Store = new Store(); }
 
         static void Clear(string key) { S.ints.Remove(key); S.floats.Remove(key); S.strings.Remove(key); }
         public static void SetInt(string key, int value) { Clear(key); S.ints[key] = value; }

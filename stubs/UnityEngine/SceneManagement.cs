@@ -13,7 +13,6 @@ namespace UnityEngine.SceneManagement
         readonly string m_Name;
         internal Scene(string name) { m_Name = name; }
         public string name => m_Name ?? "";
-        public bool isLoaded => IsValid();
         public bool IsValid() => m_Name != null && Engine.s_LoadedScenes.Contains(m_Name);
         public static bool operator ==(Scene a, Scene b) => a.m_Name == b.m_Name;
         public static bool operator !=(Scene a, Scene b) => a.m_Name != b.m_Name;
@@ -27,9 +26,6 @@ namespace UnityEngine.SceneManagement
         public static Scene GetActiveScene() => new Scene(Engine.s_ActiveScene);
         public static Scene GetSceneByName(string name) => Engine.s_LoadedScenes.Contains(name) ? new Scene(name) : default;
 
-        public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);
-        public static void LoadScene(string sceneName, LoadSceneMode mode) => LoadSceneAsync(sceneName, mode);
-        public static AsyncOperation LoadSceneAsync(string sceneName) => LoadSceneAsync(sceneName, LoadSceneMode.Single);
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
         {
             if (sceneName == null || !Player.SceneBuilders.ContainsKey(sceneName))
