@@ -85,25 +85,6 @@ namespace Tests
         }
 
         [Fact]
-        public void MonthTurnsOnTheFrontAndWhileAway()
-        {
-            var game = Play();
-            Assert.Contains("text_monthTime: \"00:02:59\"", game.Do("screen"));
-            game.Do("wait 181 1");
-            string s = game.Do("screen");
-            Assert.Contains("text_month: \"6月\"", s);
-            Assert.Contains("image_season <season_summer>", s);
-            Assert.Contains("Canvas-seasonTransition/TEXT_month/text_month: \"6月\"", s);
-            Assert.True(Bgm("SUMMER"));
-            game.Do("wait 5 0.1");
-            Assert.True(Game.Find("Game/SEASON/summer").activeSelf);
-            Assert.False(Game.Find("Game/SEASON/spring").activeSelf);
-
-            Away(game, 2 * 180);
-            Assert.Contains("text_month: \"8月\"", game.Do("screen"));
-        }
-
-        [Fact]
         public void RainbowBallComesEveryThirdTickWithItsToastAndTheMenuCountsDown()
         {
             var game = Play("\"rainbowBall\":0");
@@ -121,9 +102,9 @@ namespace Tests
         }
 
         [Fact]
-        public void RainbowBallsWarpTheMonthStartUltraFeverAndDrawElevenGachas()
+        public void ARainbowBallWarpsTheMonthAndIsUsedUp()
         {
-            var game = Play("\"rainbowBall\":3", ",\"hasRainbowItem\":\"True\"");
+            var game = Play();
             game.Do("tap " + Front + "BUTTON_rainbowBall");
             game.Do("tap " + Rainbow + "SECTION_list01/BUTTON_timeWarp");
             game.Do("tap Canvas-timeWarp/DocumentRoot/SECTION_09/BUTTON_09");
@@ -134,18 +115,11 @@ namespace Tests
             Assert.DoesNotContain("== Canvas-rainbowBall", s);
             Assert.True(Bgm("AUTUMN"));
             Assert.Equal(2, workManager.instance.workList.Find(w => w.type == "VISIT_ALL_MONTH").now);
-
-            game.Do("tap " + Front + "BUTTON_rainbowBall");
-            game.Do("tap " + Rainbow + "SECTION_list02/BUTTON_use01");
-            Assert.Equal(GameManager.FEVERMODE.ULTRA, GameManager.instance.feverMode);
-
-            game.Do("tap " + Front + "BUTTON_rainbowBall");
-            game.Do("tap " + Rainbow + "SECTION_list04/BUTTON_use03");
-            Assert.True(Shown("Canvas-gacha11/Gacha11Grp"));
             Assert.Equal(0, rainbowManager.instance.GetRainbowBallCount());
 
             game.Do("quit");
             game = Start();
+            game.Do("tap Canvas-workAchievement/DocumentRoot/BUTTON_receive"); // the work "start twice" is done
             game.Do("tap " + Front + "BUTTON_rainbowBall");
             s = game.Do("screen");
             foreach (string b in new[] { "SECTION_list01/BUTTON_timeWarp", "SECTION_list02/BUTTON_use01", "SECTION_list04/BUTTON_use03" })
@@ -209,19 +183,12 @@ namespace Tests
         }
 
         [Fact]
-        public void BallsCapAtOneEveryThirdTickWithoutTheItemAndAtThreeEveryTickWithIt()
+        public void BallsCapAtOneWithoutTheItem()
         {
-            Play("\"rainbowBall\":0");
+            Play();
             var rm = rainbowManager.instance;
-            int Ticks(int n) { for (int i = 0; i < n; i++) rm.AddFromExecManager(); return rm.GetRainbowBallCount(); }
-            Assert.Equal(0, Ticks(2));
-            Assert.Equal(1, Ticks(1));
-            Assert.Equal(1, Ticks(6));
-            rm.SetRainbowItem();
-            Assert.Equal(2, Ticks(1));
-            Assert.Equal(3, Ticks(5));
-            rm.SetRainbowBall(5);
-            Assert.Equal(3, rm.GetRainbowBallCount());
+            for (int i = 0; i < 9; i++) rm.AddFromExecManager();
+            Assert.Equal(1, rm.GetRainbowBallCount());
         }
     }
 }

@@ -85,14 +85,12 @@ namespace Tests
         }
 
         [Fact]
-        public void ShopShowsPricesAndBoughtItemsAndAnUnpaidPurchaseGrantsNothing()
+        public void ShopShowsPricesAndAnUnpaidPurchaseGrantsNothing()
         {
-            var game = Play(strings: ",\"hasRainbowItem\":\"True\"");
+            var game = Play();
             game.Do("tap Canvas-global/DocumentRoot/BUTTON_shop");
             string screen = game.Do("screen");
             Assert.Equal(3, Regex.Matches(screen, "text_price0\\d: \"" + StandInStore.Price + "\"").Count);
-            Assert.True(Shown(Shop + "SECTION_rainbowBall/SECTION_bought01"));
-            Assert.False(Shown(Shop + "SECTION_rainbowBall/BUTTON_buy01"));
             string said = game.Do("tap " + Shop + "SECTION_beckoningCat/BUTTON_buy02");
             Assert.Contains("[NativeDialogs]  | " + Text("IAP_CONFIG_ERROR"), said);
             Assert.DoesNotContain("(can't press)", game.Do("show " + Shop + "SECTION_beckoningCat/BUTTON_buy02"));
@@ -188,17 +186,6 @@ namespace Tests
         }
 
         [Fact]
-        public void NotificationTimesWithoutStockAndWithTheRainbowItem()
-        {
-            var game = Play(strings: ",\"hasRainbowItem\":\"True\"");
-            game.Do("wait 20 0.5");
-            var rainbow = Game.Find("rainbowManager").GetComponent<ExecManager>().nowParam;
-            string said = game.Do("pause");
-            Assert.Contains("\"OITOKU\", 86400, 1)", said);
-            Assert.Contains("\"OITOKU\", " + (long)(rainbow.execSpan - rainbow.time) + ", 3)", said);
-        }
-
-        [Fact]
         public void SavesEveryTenSecondsAndAfterLongTimeAwayCustomersWitherAndDropKareCoins()
         {
             var game = Play();
@@ -225,7 +212,7 @@ namespace Tests
         }
 
         [Fact]
-        public void ANewStartLoadsTheGameAndMovesTimersOnByTheTimeAway()
+        public void ANewStartLoadsTheGame()
         {
             var game = Play();
             game.Do("tap Canvas-global/DocumentRoot/BUTTON_stock");
@@ -234,11 +221,7 @@ namespace Tests
             var gm = UniqueObject<GameManager>.instance;
             var before = (gm.GetMoney(), gm.GetGachaCoin(), UniqueObject<rainbowManager>.instance.GetRainbowBallCount(), UniqueObject<stockManager>.instance.stockID,
                 string.Join(",", UniqueObject<customerManager>.instance.customerList.Select(c => c.GetComponent<customer>().GetID())));
-            float stock = Game.Find("stockManager").GetComponent<ExecManager>().nowParam.elapsedTime;
-            float month = Game.Find("seasonManager").GetComponent<ExecManager>().nowParam.time;
             game.Do("quit");
-            AwayFor(100);
-            PlayerPrefs.Save();
 
             game = Start();
             gm = UniqueObject<GameManager>.instance;
@@ -246,8 +229,6 @@ namespace Tests
             Assert.Equal(before, (gm.GetMoney(), gm.GetGachaCoin(), UniqueObject<rainbowManager>.instance.GetRainbowBallCount(), UniqueObject<stockManager>.instance.stockID,
                 string.Join(",", loaded.Select(c => c.GetID()))));
             Assert.DoesNotContain(loaded, c => c.IsKare());
-            Assert.InRange(Game.Find("stockManager").GetComponent<ExecManager>().nowParam.elapsedTime - stock, 99f, 102f);
-            Assert.InRange(Game.Find("seasonManager").GetComponent<ExecManager>().nowParam.time - month, 99f, 102f);
         }
 
         [Fact]

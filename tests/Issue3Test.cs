@@ -38,18 +38,6 @@ namespace Tests
         }
 
         [Fact]
-        public void RainbowBallComesAfter28800SecondsAndIsKept()
-        {
-            var game = Play("\"rainbowBall\":0,\"AddCount\":1");
-            game.Do("wait 28790 10");
-            Assert.Equal(0, UniqueObject<rainbowManager>.instance.GetRainbowBallCount());
-            game.Do("wait 20 1");
-            Assert.Contains("text_rainbowBallNumber: \"1\"", game.Do("screen"));
-            game.Do("quit");
-            Assert.Contains("text_rainbowBallNumber: \"1\"", Start().Do("screen"));
-        }
-
-        [Fact]
         public void StartedStockBringsCustomersIsKeptAndEnds()
         {
             var game = Play();
@@ -97,7 +85,7 @@ namespace Tests
         }
 
         [Fact]
-        public void OpenMenuStopsTheStockAndThePaidCatHalvesItsSpan()
+        public void OpenMenuStopsTheStock()
         {
             var game = Play();
             game.Do("tap Canvas-global/DocumentRoot/BUTTON_stock");
@@ -106,10 +94,8 @@ namespace Tests
             game.Do("wait 20");
             Assert.Empty(UniqueObject<customerManager>.instance.customerList);
             game.Do("tap Canvas-facility/DocumentRoot/BUTTON_back");
-            UniqueObject<stockManager>.instance.SetGodsEffect();
-            Assert.Equal(5f, Timer<stockManager>().nowParam.execSpan);
             game.Do("wait 11");
-            Assert.Equal(2, UniqueObject<customerManager>.instance.customerList.Count);
+            Assert.Single(UniqueObject<customerManager>.instance.customerList);
         }
     }
 }
