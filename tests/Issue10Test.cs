@@ -53,7 +53,10 @@ namespace Tests
             game.Do("wait 2.5");
             Assert.Equal(0, M<GameManager>().GetGachaCoin());
             Assert.Equal(2, works[work].now);
-            Assert.Contains("[" + Gacha + "BUTTON_tap] (can't press)", game.Do("screen"));
+            game.Do("tap " + Gacha + "BUTTON_tap"); // too few coins: no draw
+            game.Do("wait 2.5");
+            Assert.Equal(0, M<GameManager>().GetGachaCoin());
+            Assert.Equal(2, works[work].now);
         }
 
         [Fact]

@@ -152,7 +152,7 @@ namespace Tests
         public void ReviewWindowOpensOnEveryFourthStart()
         {
             File.WriteAllText(prefs, "{\"strings\":{\"viewTutorial\":\"true\"}}");
-            foreach (string button in new[] { "BUTTON_ok", "BUTTON_later" })
+            foreach (string button in new[] { "BUTTON_later", "BUTTON_ok" })
             {
                 for (int i = 0; i < 3; i++)
                 {

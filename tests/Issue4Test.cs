@@ -8,8 +8,8 @@ using Xunit;
 
 namespace Tests
 {
-    // The debug list, the lottery (RandomEntry) and the gacha box (BoxGacha); the customers, the draw, the telephone,
-    // the price colours and the cat are tested with their jobs (Issue8, Issue10, Issue11, Issue9).
+    // The debug list and the gacha box (BoxGacha); the customers, the draw, the telephone, the price colours, the cat
+    // and the lottery (RandomEntry) are tested with their jobs (Issue8, Issue10, Issue11, Issue9, Issue17).
     public class Issue4Test : GameTest
     {
         static List<int> MonthIds(int month)
@@ -24,25 +24,6 @@ namespace Tests
             var game = Play(debug: true);
             game.Do("tap Canvas-Debug/DocumentRoot/BUTTON_debug");
             Assert.Equal(18, Regex.Matches(game.Do("screen"), "\\[Canvas-Debug/DocumentRoot/ScrollView/Viewport/Content/debugFunction\\(Clone\\)#\\d+\\]").Count);
-        }
-
-        [Fact]
-        public void LotteryDrawsByWeightAndGivesMinusOneWhenEmpty()
-        {
-            Play();
-            RandomEntry lottery = UniqueObject<RandomEntry>.instance;
-            lottery.Init();
-            Assert.Equal(-1, lottery.Get());
-            lottery.Add(7, 1);
-            lottery.Add(8, 3);
-            lottery.Add(9, 0);
-            Assert.Equal(3, lottery.Count());
-            int[] draws = Enumerable.Range(0, 4000).Select(_ => lottery.Get()).ToArray();
-            Assert.DoesNotContain(9, draws);
-            Assert.InRange(draws.Count(d => d == 7) / 4000f, 0.2f, 0.3f);
-            lottery.Init();
-            Assert.Equal(0, lottery.Count());
-            Assert.Equal(-1, lottery.Get());
         }
 
         [Fact]

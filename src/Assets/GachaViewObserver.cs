@@ -456,7 +456,6 @@ public class gachaViewObserver : menuViewObserver
         gachaGetText.text = UniqueObject<gachaManager>.instance.HowManyGachaGotInThisMonth(UniqueObject<seasonManager>.instance.month).ToString()
             + " / 11";
         gachaMonthText.text = UniqueObject<LocalizeManager>.instance.GetString("STR_MONTH"+(UniqueObject<seasonManager>.instance.month+1).ToString());
-        tapButton.GetComponent<Button>().interactable = false;
 
         if (UniqueObject<GameManager>.instance.GetGachaCoin() >= UniqueObject<constantParam>.instance.GetIntValue ("GachaPlayCost"))
         {

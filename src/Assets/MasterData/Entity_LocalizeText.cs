@@ -1,4 +1,3 @@
-// Master data (Excel-importer asset, one list per sheet); its data is Resources/MasterData/LocalizeText.json.
 using UnityEngine;
 using System.Collections.Generic;
 
@@ -9,7 +8,6 @@ public class Entity_LocalizeText : ScriptableObject
 	[System.SerializableAttribute]
 	public class Sheet
 	{
-		public string name = string.Empty;
 		public List<Param> list = new List<Param>();
 	}
 

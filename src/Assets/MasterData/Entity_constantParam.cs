@@ -1,4 +1,3 @@
-// Master data (Excel-importer asset); its data is Resources/MasterData/constantParam.json.
 using UnityEngine;
 using System.Collections.Generic;
 

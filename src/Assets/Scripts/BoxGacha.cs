@@ -34,10 +34,6 @@ public class BoxGacha : MonoBehaviour
         {
             InitBox();
         }
-        if (box.Count == 0)
-        {
-            return -1;
-        }
 
         int n = Random.Range(0, box.Count);
         int id = box[n];

@@ -166,9 +166,6 @@ public class ExecManager : MonoBehaviour
         }
 
         //いなかった間の時間を進める
-        if (UniqueObject<TimeManager>.instance != null)
-        {
-            Advance((float)UniqueObject<TimeManager>.instance.GetSleepSec(), execFromLoad);
-        }
+        Advance((float)UniqueObject<TimeManager>.instance.GetSleepSec(), execFromLoad);
     }
 }

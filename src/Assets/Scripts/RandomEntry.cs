@@ -27,13 +27,13 @@ public class RandomEntry : UniqueObject<RandomEntry>
         return idList.Count;
     }
 
-    //重みで抽選する。候補がなければ-1
+    //重みで抽選し、当たった候補は外す。候補がなければ-1
     public int Get()
     {
         int sum = 0;
         for (int i = 0; i < weightList.Count; i++)
         {
-            sum += Mathf.Max(0, weightList[i]);
+            sum += weightList[i];
         }
         if (sum <= 0)
         {
@@ -41,15 +41,15 @@ public class RandomEntry : UniqueObject<RandomEntry>
         }
 
         int rand = Random.Range(0, sum);
-        for (int i = 0; i < weightList.Count; i++)
+        int n = 0;
+        while (rand >= weightList[n])
         {
-            int weight = Mathf.Max(0, weightList[i]);
-            if (rand < weight)
-            {
-                return idList[i];
-            }
-            rand -= weight;
+            rand -= weightList[n];
+            n++;
         }
-        return -1;
+        int id = idList[n];
+        idList.RemoveAt(n);
+        weightList.RemoveAt(n);
+        return id;
     }
 }

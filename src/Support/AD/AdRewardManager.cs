@@ -9,10 +9,6 @@ public class AdRewardManager : UniqueObject<AdRewardManager>
     protected override void OnAwake()
     {
         AdRewardControler controler = GetComponent<AdRewardControler>();
-        if (controler.adRewardEvent == null)
-        {
-            controler.adRewardEvent = new AdRewardEvent();
-        }
         controler.adRewardEvent.AddListener(OnAdRewardEvent);
         controler.AddAdaptor(AdRewardAdaptorAppLovin.createInstance(sdkKey));
         controler.Init();

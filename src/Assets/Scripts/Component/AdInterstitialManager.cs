@@ -10,10 +10,6 @@ public class AdInterstitialManager : UniqueObject<AdInterstitialManager>
     protected override void OnAwake()
     {
         controler = GetComponent<AdInterstitialControler>();
-        if (controler.adInterstitialEvent == null)
-        {
-            controler.adInterstitialEvent = new AdInterstitialEvent();
-        }
         controler.AddAdaptor(AdInterstitialAdaptorAdMob.createInstance(adId));
         controler.Init();
     }

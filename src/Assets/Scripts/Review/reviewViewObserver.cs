@@ -55,6 +55,7 @@ public class reviewViewObserver : menuViewObserver
     void OnClickOK()
     {
         Application.OpenURL(LocalizeManager.instance.GetString("AppURL"));
+        GameManager.instance.isReview = true;
 
         OnCLickCloseButton();
 

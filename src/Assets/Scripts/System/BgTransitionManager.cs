@@ -8,7 +8,6 @@ public class BgTransitionManager : UniqueObject<BgTransitionManager>
     public float time = 0.6f;
 
     public UnityEvent onChange = new UnityEvent();
-    public UnityEvent onEnd = new UnityEvent();
 
     bool isMoving = false;
 
@@ -41,7 +40,5 @@ public class BgTransitionManager : UniqueObject<BgTransitionManager>
     {
         transitionObj.SetActive(false);
         isMoving = false;
-
-        onEnd.Invoke();
     }
 }

@@ -60,6 +60,7 @@ public class popupTimeWarpObserver : menuViewObserver
             int index = i;
             obj.gameObject.GetComponent<Button>().onClick.AddListener(() => { OnClick(index); });
         }
+        selectedMonth = -1;
 
 
 

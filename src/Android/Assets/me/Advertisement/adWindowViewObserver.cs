@@ -19,11 +19,6 @@ public class adWindowViewObserver : menuViewObserver
         isInitialized = true;
     }
 
-    protected new void OnDisable()
-    {
-        base.OnDisable();
-    }
-
     //オートプレイ中は動画を見る(見られなければ閉じる)
     new void Update()
     {

@@ -4,14 +4,11 @@ namespace Pririmex.Ads
 {
     public class HouseAdManager : MonoBehaviour
     {
-        private string _adId;
-
         private string _storeUrl;
 
         public void setParam(string adId, string storeUrl)
         {
             Debug.Log("HouseAd setParam adId = " + adId + " storeUrl = " + storeUrl);
-            _adId = adId;
             _storeUrl = storeUrl;
         }
 
