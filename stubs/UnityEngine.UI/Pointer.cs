@@ -55,7 +55,7 @@ namespace UnityEngine.StandIn
             for (int i = 0; own != null && parent != null && i < parent.childCount; i++)
             {
                 Transform t = parent.GetChild(i);
-                if (after && t.gameObject.activeInHierarchy && t.GetComponent<Graphic>() is Graphic g && g.isActiveAndEnabled && g.raycastTarget && Covers(g.rectTransform, own)) top = t.gameObject;
+                if (after && t.GetComponent<Graphic>() is Graphic g && g.isActiveAndEnabled && g.raycastTarget && Covers(g.rectTransform, own)) top = t.gameObject;
                 after |= t == go.transform;
             }
             return top;
