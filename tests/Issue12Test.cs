@@ -248,7 +248,7 @@ namespace Tests
             Assert.True(Sound.sourceBGM[0].isPlaying && Sound.sourceBGM[1].isPlaying);
             Assert.InRange(Sound.sourceBGM[1].volume, 0.1f, 0.9f);
             Assert.InRange(Sound.sourceBGM[0].volume, 0.1f, 0.9f);
-            game.Do("wait 5 0.5");
+            game.Do("wait 14 0.5");
             Assert.False(Sound.sourceBGM[0].isPlaying);
             Assert.Equal(1f, Sound.sourceBGM[1].volume);
         }

@@ -63,11 +63,25 @@ namespace Tests
             Assert.True(bookManager.instance.isComplete());
             Assert.All(kinds.Append(bookManager.CATEGORY.LETTER), k => Assert.Equal(bookManager.instance.GetMax(k), bookManager.instance.HowManyGet(k)));
 
+            foreach (customerManager.CharaInfo info in customerManager.instance.charaInfoList)
+            {
+                info.kareMoveType = customerManager.KARE_MOVE_TYPE.C;   // withered: fades in and out
+                info.goOutMoveType = customerManager.GO_OUT_MOVE_TYPE.C;
+                info.goOutMoveSpeed = 1.5f;
+            }
             for (int i = 0; i < 3; i++) customerManager.instance.Entry(true);
             game.Do("wait 0.1");
             Debug(game, 7);
             Assert.Equal(3, customerManager.instance.customerList.Count);
             Assert.All(customerManager.instance.customerList, c => Assert.True(c.GetComponent<customer>().IsKare()));
+            game.Do("wait 1");
+            while (Game.Find("Canvas-workAchievement").activeSelf) game.Do("tap Canvas-workAchievement/DocumentRoot/BUTTON_receive");
+            SpriteRenderer leaving = customerManager.instance.customerList[0].GetComponent<SpriteRenderer>();
+            game.Do("tap Canvas-customer/customer(Clone)");
+            Assert.False(leaving.GetComponent<customer>().IsKare());
+            float alpha = leaving.color.a;
+            game.Do("wait 0.5");
+            Assert.Equal(alpha, leaving.color.a);
         }
 
         [Fact]
@@ -121,7 +135,7 @@ namespace Tests
             game.Do("pause");
             Assert.True(PlayerPrefs.HasKey("TimeManagertime"));
             Thread.Sleep(1100);
-            Assert.Matches("sleepSecText: \"バックグラウンドにいた秒数 : [12]\"", game.Do("resume") + game.Do("screen"));
+            Assert.Matches("sleepSecText: \"バックグラウンドにいた秒数 : [12](\\.\\d+)?\"", game.Do("resume") + game.Do("screen"));
             Assert.InRange(Object.FindObjectOfType<ExecManager>().nowParam.elapsedTime, 1f, 3f);
             PlayerPrefs.DeleteKey("TimeManagertime");
             game.Do("quit");

@@ -18,6 +18,12 @@ namespace Tests
             game.Do("tap Canvas-global/DocumentRoot/BUTTON_stock");
             Assert.DoesNotContain("InterstitialAd.Show", game.Do("wait 1"));
             Assert.Contains("[AdMob Interstitial (Mediation)] InterstitialAd.Show", game.Do("tap Canvas-stock/DocumentRoot/BUTTON_back"));
+            Pririmex.AdInterstitialControler controler = AdInterstitialManager.instance.GetComponent<Pririmex.AdInterstitialControler>();
+            Pririmex.AdInterstitialAdaptorAdMob ad = Game.Find("AdInterstitialAdaptorAdMobObject").GetComponent<Pririmex.AdInterstitialAdaptorAdMob>();
+            ad.HandleOnAdLoaded(null, System.EventArgs.Empty);
+            Assert.True(controler.IsReadyAny());
+            ad.HandleOnAdClosed(null, System.EventArgs.Empty);
+            Assert.False(controler.IsReadyAny());
         }
 
         [Fact]

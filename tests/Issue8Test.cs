@@ -88,6 +88,8 @@ namespace Tests
             Assert.Equal(0, Count("Canvas-coin", "goods(Clone)"));
             EntryAndTap(game);
             Assert.Equal(1, Count("Canvas-coin", "goods(Clone)"));
+            Vector3 far = new Vector3(1000, 1000, 0);
+            Assert.InRange(Vector3.Distance(far, Game.Find("Canvas-coin/goods(Clone)").GetComponent<GoodsMove>().CalcBezierControllPos(far)), 249f, 251f);
             Assert.Equal(1, Enumerable.Range(0, bookManager.GOODSMAX).Count(i => book.isGet[bookManager.CUSTOMERMAX + i]));
             Assert.Contains("IMAGE_goods <information_goods>", game.Do("screen"));
             game.Do("wait 5");
@@ -130,6 +132,8 @@ namespace Tests
             const string gauge = "Canvas-fever/DocumentRoot/IMAGE_gauge/image_gauge";
             Assert.Equal("SPRING", Bgm());
             game.Do("wait 47 0.5");
+            Game.Find("AdRewardAdaptorAppLovinObject").SendMessage("onAppLovinEventReceived", "HIDDENREWARDED"); // closed before the reward
+            Assert.False(GameManager.instance.isFeverNow());
             game.Do("tap Canvas-main_front/DocumentRoot/BUTTON_adIcon");
             game.Do("tap Canvas-windowAd/DocumentRoot/BUTTON_watch");
             Assert.Contains("TEXT_fever01: \"FEVER\"", game.Do("screen"));

@@ -188,6 +188,7 @@ public class gachaViewObserver : menuViewObserver
                 {
                     power *= (-1.0f);
                 }
+                seq[i] = DOTween.Sequence();
                 seq[i].Append(
                     boxBall[i].transform.DOPunchRotation(
                         new Vector3(0, 0, power),                         // 見た目の値　x,y,z
@@ -265,7 +266,7 @@ public class gachaViewObserver : menuViewObserver
             UniqueObject<SoundManager>.instance.PlaySE(SoundData.SE.GATYA_GET);
 
             Sprite tmpSprite = Resources.Load<Sprite>("Textures/gacha"+ (type_ + 1).ToString("D2"));
-            continuityGachaImage[index].sprite = Sprite.Create(tmpSprite.texture, new Rect(0, 0, tmpSprite.texture.width, tmpSprite.texture.height), Vector2.zero);
+            continuityGachaImage[index].sprite = tmpSprite;
 
             continuityGachaImage[index].gameObject.SetActive(true);
 
@@ -318,6 +319,7 @@ public class gachaViewObserver : menuViewObserver
         { 
 
         });
+        touchEffect3[index].transform.DOKill();
         touchEffect3[index].transform.DORotate(touchEffect3[index].transform.rotation.eulerAngles + new Vector3(0.0f, 0.0f, 360.0f),6f, RotateMode.FastBeyond360).SetEase(Ease.Linear).SetLoops(-1);
 
 
@@ -521,6 +523,7 @@ public class gachaViewObserver : menuViewObserver
             {
                 power *= (-1.0f);
             }
+            seq[i] = DOTween.Sequence();
             seq[i].Append(
                 boxBall[i].transform.DOPunchRotation(
                     new Vector3(0, 0, power),                         // 見た目の値　x,y,z

@@ -33,7 +33,7 @@ public class CoinMove : MonoBehaviour
             _bezierControllDistance * Mathf.Cos(theta),
             _bezierControllDistance * Mathf.Sin(theta),
             0);
-        return pos;
+        return aBasePos + pos;
     }
 
     bool isInitialized;

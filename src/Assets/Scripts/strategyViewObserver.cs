@@ -138,6 +138,7 @@ public class strategyViewObserver : menuViewObserver {
 			// 機能ボタンの表示非表示を更新
 
 			buttonStartList[i].SetActive(true);
+			buttonExecuteList[i].SetActive(false);
 			buttonNoMoneyList[i].SetActive(false);
 
 			//--------------------------------------

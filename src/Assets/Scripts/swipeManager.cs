@@ -32,13 +32,13 @@ public class swipeManager : UniqueObject<swipeManager> {
 		// タッチを開始した瞬間だけtrue
 		if( true == Input.GetKeyDown( KeyCode.Mouse0 ) ){
 
-			//対象エリア外ならスルー
-			if( minY > mousePoint.y || maxY < mousePoint.y ) return Direction;
-
 			// タッチを押した瞬間の座標をメンバー変数に保存
 			touchStartPos = new Vector3( Input.mousePosition.x, 
 				                         Input.mousePosition.y, 
 					                     Input.mousePosition.z );
+
+			//対象エリア外ならスルー
+			if( minY > mousePoint.y || maxY < mousePoint.y ) return Direction;
 		}
 
 		// マウスのボタンを開放(離した時)した瞬間だけtrue

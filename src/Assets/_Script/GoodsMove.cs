@@ -76,7 +76,7 @@ public class GoodsMove : MonoBehaviour {
 		float randomAngle = Random.Range(0f,Mathf.PI*2f);
 		Vector3 bezierControllPos = new Vector3(_bezierControllDistance * Mathf.Cos(randomAngle),_bezierControllDistance * Mathf.Sin(randomAngle),0);
 		
-		return bezierControllPos;
+		return aBasePos + bezierControllPos;
 	}
 
 	void Update () {

@@ -19,8 +19,8 @@ public class SoundManager : UniqueObject<SoundManager>
     public AudioSource specialSE;
 
     bool isBGMChange = false;
-    const float fadeOutTimeMax = 5f;
-    const float fadeInTimeMax = 5f;
+    float fadeOutTimeMax = 5f;
+    float fadeInTimeMax = 5f;
     float fadeOutTime = 0f;
     float fadeInTime = 0f;
 
@@ -88,6 +88,8 @@ public class SoundManager : UniqueObject<SoundManager>
         isBGMChange = true;
         fadeOutTime = 0f;
         fadeInTime = 0f;
+        fadeOutTimeMax = duration;
+        fadeInTimeMax = duration;
 
         int changeBGMIndex = 0;
         if (currentBGMIndex == 0)

@@ -59,7 +59,7 @@ public class TimeManager : UniqueObject<TimeManager>
     public double GetElapseSec(long from)
 	{
 
-        double wk = (System.DateTime.Now.Ticks - from) / TimeSpan.TicksPerSecond;
+        double wk = (double)(System.DateTime.Now.Ticks - from) / TimeSpan.TicksPerSecond;
 
         if (UnityEngine.Debug.isDebugBuild)
             return wk * (float)this.backgroundTime;

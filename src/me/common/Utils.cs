@@ -111,14 +111,14 @@ public static class Utils
 
         c *= 2.0f;
 
-        if ((c * 0.5f) < 1.0f)
+        if (c < 1.0f)
         {
             return 0.5f * c * c;
         }
         else
         {
             c -= 1.0f;
-            return -1.0f * (c * (c - 2.0f) - 1.0f);
+            return -0.5f * (c * (c - 2.0f) - 1.0f);
         }
     }
 

@@ -90,6 +90,7 @@ public class customer : MonoBehaviour
         }
 
         oldTween.Kill();
+        transform.DOKill();
         moveState = customerManager.MOVE_STATE.KARERU;
         moveControlState = 0;
 		transform.rotation = Quaternion.identity;
@@ -1404,7 +1405,7 @@ public class customer : MonoBehaviour
                         spriteRenderer.color = color;
                     }, 0.6f, 3.0f).SetEase(Ease.Linear));
 
-                    seq.SetLoops(-1);
+                    seq.SetLoops(-1).SetTarget(transform);
                 }
                 break;
             case customerManager.KARE_MOVE_TYPE.D:

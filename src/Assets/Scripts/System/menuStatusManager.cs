@@ -75,7 +75,7 @@ public class menuStatusManager : UniqueObject<menuStatusManager>
 			UniqueObject<debugManager>.instance.DispError( "menuOpenCount" , "メニューの開閉にミスがありそうです" , true );
 		}
 
-		if( menuOpenCount == 0 ){
+		if( menuOpenCount == 0 && isPopupOpen() == false ){
 			SetActive( true );
 		}
 	}
@@ -149,7 +149,7 @@ public class menuStatusManager : UniqueObject<menuStatusManager>
 		}
 	}
 
-	private void OnDestory ()
+	private void OnDestroy ()
 	{
 		if( Debug.isDebugBuild ){
 			Debug.Log( "OnDestory : " + this.gameObject.name );

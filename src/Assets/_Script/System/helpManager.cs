@@ -61,6 +61,7 @@ public class helpManager : UniqueObject<helpManager> {
 
 		
 		touchPosition = worldPoint;
+		checkSwipe();
 		
 		if(!isAnimate && Input.GetMouseButtonUp(0)) {
 			float direction = -1f;
@@ -70,7 +71,7 @@ public class helpManager : UniqueObject<helpManager> {
 					if(currentPage > 0) {
 						
 						currentPage--;
-						direction = 1f;
+						direction = -1f;
 					}
 				} else if(touchStartPosition.x - touchPosition.x > 0 ) {
 					if(currentPage < helpList.Length) {

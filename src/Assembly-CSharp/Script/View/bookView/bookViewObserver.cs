@@ -179,6 +179,7 @@ public class bookViewObserver : menuViewObserver
     {
         if (GameObject.Find("Canvas-bookProfile"))
         {
+            isSwipe = false;
             return;
         }
         if (isMoving == true || nowPage == 0)
@@ -196,6 +197,7 @@ public class bookViewObserver : menuViewObserver
     {
         if (GameObject.Find("Canvas-bookProfile"))
         {
+            isSwipe = false;
             return;
         }
         if (isMoving == true || nowPage == 18)
@@ -314,7 +316,7 @@ public class bookViewObserver : menuViewObserver
                 Sprite pictureSprite = Resources.Load<Sprite>("Textures/" + spriteName +  (ctgIndex+1).ToString("D2"));
 
                 GameObject createCharacter = nodeList[chkPage].transform.Find("IMAGE_question" + (i + 1).ToString("D2") + "/image_question").gameObject;
-                createCharacter.GetComponent<Image>().sprite = Sprite.Create (pictureSprite.texture, new Rect(0,0,pictureSprite.texture.width, pictureSprite.texture.height), Vector2.zero);
+                createCharacter.GetComponent<Image>().sprite = pictureSprite;
             }
         }
 
@@ -350,7 +352,7 @@ public class bookViewObserver : menuViewObserver
 
         if (isUpdateScroll)
         {
-            refScrollBar.GetComponent<Scrollbar>().value = chkPage * 1.0f / (bookViewObserver.PAGEMAX - 2);
+            refScrollBar.GetComponent<Scrollbar>().value = chkPage * 1.0f / (bookViewObserver.PAGEMAX - 1);
         }
     }
 
@@ -391,8 +393,8 @@ public class bookViewObserver : menuViewObserver
         if (isMoving == true) return;
         isMoving = true;
         UniqueObject<SoundManager>.instance.PlaySE(SoundData.SE.PAGE_ZUKAN);
+        pageRefresh(pageIndex);
         nowPage = pageIndex;
-        pageRefresh(nowPage);
         Vector3 endPoint = new Vector3(-bookViewObserver.pageWidth * pageIndex, refPageNode.transform.parent.localPosition.y, refPageNode.transform.parent.localPosition.z);
         refPageNode.transform.parent.DOLocalMove(endPoint, 1.0f).OnComplete(OnWarpComplete);
 
@@ -403,8 +405,8 @@ public class bookViewObserver : menuViewObserver
         if (isMoving == true) return;
         isMoving = true;
         UniqueObject<SoundManager>.instance.PlaySE(SoundData.SE.PAGE_ZUKAN);
+        pageRefresh(pageIndex);
         nowPage = pageIndex;
-        pageRefresh(nowPage);
         Vector3 endPoint = new Vector3(-bookViewObserver.pageWidth * pageIndex, refPageNode.transform.parent.localPosition.y, refPageNode.transform.parent.localPosition.z);
         refPageNode.transform.parent.DOLocalMove(endPoint, 1.0f).OnComplete(OnWarpComplete);
 

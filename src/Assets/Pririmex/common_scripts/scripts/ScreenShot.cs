@@ -36,6 +36,7 @@ namespace Pririmex
             string text = GetScreenshotFilename("png");
             byte[] bin = screenshot.EncodeToPNG();
             File.WriteAllBytes(text, bin);
+            Destroy(screenshot);
             takenScreenShotEvent.Invoke(text);
         }
 

@@ -33,6 +33,11 @@ namespace Pririmex
             Debug.Log("[AdInterstitialAdaptorAdMob] Initalize End");
         }
 
+        public override bool IsReady()
+        {
+            return isLoaded;
+        }
+
         public override void Prepare()
         {
             Debug.Log("[AdInterstitialAdaptorAdMob] Prepare Start ");
@@ -74,6 +79,7 @@ namespace Pririmex
         public void HandleOnAdLoaded(object sender, EventArgs args)
         {
             Debug.Log("[AdInterstitialAdaptorAdMob] HandleAdLoaded event received");
+            isLoaded = true;
         }
 
         public void HandleOnAdOpened(object sender, EventArgs args)
@@ -84,6 +90,7 @@ namespace Pririmex
         public void HandleOnAdClosed(object sender, EventArgs args)
         {
             Debug.Log("[AdInterstitialAdaptorAdMob] HandleAdClosed event received");
+            isLoaded = false;
             if (completeDelegate != null)
             {
                 completeDelegate(Result.CLOSED);

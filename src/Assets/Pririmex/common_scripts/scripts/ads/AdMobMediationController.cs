@@ -60,6 +60,13 @@ public class AdMobMediationController : MonoBehaviour
         Debug.Log("OnRewardBasedVideoStarted()", this);
     }
 
+    private void HandleRewardBasedVideoRewarded(object sender, System.EventArgs e)
+    {
+        isRewardReady = true;
+        OnRewardBasedVideoRewarded.Invoke();
+        Debug.Log("OnRewardBasedVideoRewarded()", this);
+    }
+
     private void HandleRewardBasedVideoClosed(object sender, System.EventArgs e)
     {
         if (isRewardReady == true)
@@ -68,6 +75,7 @@ public class AdMobMediationController : MonoBehaviour
             hasReward = true;
         }
 
+        OnRewardBasedVideoClosed.Invoke();
         Debug.Log("OnRewardBasedVideoClosed()", this);
 
         RequestRewardBasedVideo();

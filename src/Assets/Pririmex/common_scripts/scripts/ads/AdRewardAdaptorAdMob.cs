@@ -61,7 +61,14 @@ namespace Pririmex
             {
                 completeDelegate(Result.REWARDED);
             }
+            isReward = false;
             Prepare();
+        }
+
+        public void HandleRewardBasedVideoRewarded(object sender, EventArgs args)
+        {
+            Debug.Log("[AdMob] HandleRewardBasedVideoRewarded event received");
+            isReward = true;
         }
 
         public void HandleRewardBasedVideoLeftApplication(object sender, EventArgs args)

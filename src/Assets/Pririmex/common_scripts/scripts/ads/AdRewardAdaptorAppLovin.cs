@@ -7,6 +7,8 @@ namespace Pririmex
     {
         private string sdkKey;
 
+        private bool isReward;
+
         public static AdRewardAdaptorAppLovin createInstance(String sdkKey)
         {
             GameObject game = new GameObject("AdRewardAdaptorAppLovinObject");
@@ -59,6 +61,7 @@ namespace Pririmex
             if (ev.Contains("REWARDAPPROVEDINFO"))
             {
                 Debug.Log("[AppLovin] onAppLovinEventReceived REWARDAPPROVEDINFO");
+                isReward = true;
             }
             else if (ev.Contains("LOADEDREWARDED"))
             {
@@ -71,10 +74,11 @@ namespace Pririmex
             else if (ev.Contains("HIDDENREWARDED"))
             {
                 Debug.Log("[AppLovin] onAppLovinEventReceived HIDDENREWARDED");
-                if (completeDelegate != null)
+                if (completeDelegate != null && isReward)
                 {
                     completeDelegate(Result.REWARDED);
                 }
+                isReward = false;
                 Prepare();
             }
             else
