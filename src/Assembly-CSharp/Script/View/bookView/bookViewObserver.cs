@@ -79,8 +79,8 @@ public class bookViewObserver : menuViewObserver
 
             for (int i = 0; i < bookViewObserver.PAGEMAX; i++)
             {
-                GameObject guoNode = GameObject.Instantiate<GameObject>(refPageNode, Vector3.zero, Quaternion.identity, pageParent);
-                nodeList[i] = guoNode;
+                GameObject pageNode = GameObject.Instantiate<GameObject>(refPageNode, Vector3.zero, Quaternion.identity, pageParent);
+                nodeList[i] = pageNode;
                 for (int n = 0; n < 12; n++)
                 {
                     GameObject gi = nodeList[i].transform.Find("IMAGE_new" + (n + 5).ToString("D2")).gameObject;
@@ -96,7 +96,7 @@ public class bookViewObserver : menuViewObserver
                 }
                 Vector3 nodePosition = Vector3.zero;
                 nodePosition.x = i * bookViewObserver.pageWidth;
-                guoNode.transform.localPosition = nodePosition;
+                pageNode.transform.localPosition = nodePosition;
             }
 
             for (int i = 0; i < warpList.Length; i++)
