@@ -134,11 +134,11 @@ public class bookViewObserver : menuViewObserver
 
             //// Closer
             completeObj.AddComponent<EventTrigger>();
-            EventTrigger trigger2 = completeObj.GetComponent<EventTrigger>();
-            EventTrigger.Entry entry2 = new EventTrigger.Entry();
-            entry2.eventID = EventTriggerType.PointerClick;
-            entry2.callback.AddListener(OnClickComplete);
-            trigger2.triggers.Add(entry2);
+            EventTrigger completeTrigger = completeObj.GetComponent<EventTrigger>();
+            EventTrigger.Entry completeEntry = new EventTrigger.Entry();
+            completeEntry.eventID = EventTriggerType.PointerClick;
+            completeEntry.callback.AddListener(OnClickComplete);
+            completeTrigger.triggers.Add(completeEntry);
         }
         completeObj.SetActive(false);
         if (UniqueObject<bookManager>.instance.isComplete())
