@@ -315,8 +315,8 @@ public class bookViewObserver : menuViewObserver
 
                 Sprite pictureSprite = Resources.Load<Sprite>("Textures/" + spriteName +  (ctgIndex+1).ToString("D2"));
 
-                GameObject createCharacter = nodeList[chkPage].transform.Find("IMAGE_question" + (i + 1).ToString("D2") + "/image_question").gameObject;
-                createCharacter.GetComponent<Image>().sprite = pictureSprite;
+                GameObject questionImage = nodeList[chkPage].transform.Find("IMAGE_question" + (i + 1).ToString("D2") + "/image_question").gameObject;
+                questionImage.GetComponent<Image>().sprite = pictureSprite;
             }
         }
 
