@@ -200,7 +200,7 @@ public class bookViewObserver : menuViewObserver
             isSwipe = false;
             return;
         }
-        if (isMoving == true || nowPage == 18)
+        if (isMoving == true || nowPage == bookViewObserver.PAGEMAX - 1)
         {
             isSwipe = false;
             return;
