@@ -265,8 +265,7 @@ public class gachaViewObserver : menuViewObserver
             int type_ = DoGacha(false);
             UniqueObject<SoundManager>.instance.PlaySE(SoundData.SE.GATYA_GET);
 
-            Sprite tmpSprite = Resources.Load<Sprite>("Textures/gacha"+ (type_ + 1).ToString("D2"));
-            continuityGachaImage[index].sprite = tmpSprite;
+            continuityGachaImage[index].sprite = Resources.Load<Sprite>("Textures/gacha"+ (type_ + 1).ToString("D2"));
 
             continuityGachaImage[index].gameObject.SetActive(true);
 
