@@ -33,11 +33,11 @@ namespace Pririmex
             Texture2D screenshot = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
             screenshot.ReadPixels(new Rect(0f, 0f, Screen.width, Screen.height), 0, 0);
             screenshot.Apply();
-            string text = GetScreenshotFilename("png");
+            string filePath = GetScreenshotFilename("png");
             byte[] bin = screenshot.EncodeToPNG();
-            File.WriteAllBytes(text, bin);
+            File.WriteAllBytes(filePath, bin);
             Destroy(screenshot);
-            takenScreenShotEvent.Invoke(text);
+            takenScreenShotEvent.Invoke(filePath);
         }
 
         private string GetScreenshotFilename(string extension)
