@@ -66,7 +66,7 @@ namespace Pririmex
            = new AndroidJavaObject(javaClassName))
             {
                 localNotificationPlugin
-                .Call("cancelLocalNotification", (int)tag);
+                .Call("cancelLocalNotification", tag);
             }
         }
     }
