@@ -1388,8 +1388,7 @@ public class customer : MonoBehaviour
                     moveControlState = 1;
 
                     oldTween = transform.DOPunchPosition(new Vector3(0, 40.0f, 0), 7.0f, 0, 1.0f).SetEase(Ease.InOutQuad).SetLoops(-1);
-                    Color a = new Color(1.0f, 1.0f, 1.0f, 0.6f);
-                    spriteRenderer.color = a;
+                    spriteRenderer.color = new Color(1.0f, 1.0f, 1.0f, 0.6f);
                     Sequence seq = DOTween.Sequence();
                     seq.Append(DOTween.ToAlpha(() => {
                         return spriteRenderer.color;
