@@ -100,13 +100,13 @@ namespace Pririmex
             Debug.Log("doLot result = " + test);
             int number = 0;
             string hit = null;
-            foreach (string key2 in adRewardWeights.Keys)
+            foreach (string key in adRewardWeights.Keys)
             {
-                int weight2 = adRewardWeights[key2];
-                int after = number + weight2;
+                int weight = adRewardWeights[key];
+                int after = number + weight;
                 if (number <= test && test < after)
                 {
-                    hit = key2;
+                    hit = key;
                     break;
                 }
                 number = after;
