@@ -44,14 +44,13 @@ namespace Pririmex
                     try
                     {
                         adaptor.Initalize();
-                        AdInterstitialAdaptor.CompleteDelegate c = delegate (AdInterstitialAdaptor.Result result)
+                        adaptor.completeDelegate = delegate (AdInterstitialAdaptor.Result result)
                         {
                             Debug.Log("[AdInterstitial] completeDelegate result = " + result);
                             adInterstitialEvent.Invoke("CLOSED", adaptor.GetAdName());
                             _intervalCount = _outputInterval;
                             _showCount = 0;
                         };
-                        adaptor.completeDelegate = c;
                         adaptor.Prepare();
                     }
                     catch (Exception ex)

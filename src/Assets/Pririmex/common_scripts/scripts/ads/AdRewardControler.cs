@@ -39,12 +39,11 @@ namespace Pririmex
                     {
                         adaptor.Initalize();
                         string key = adaptor.GetRemoteConfigKey();
-                        AdRewardAdaptor.CompleteDelegate d = delegate (AdRewardAdaptor.Result result)
+                        adaptor.completeDelegate = delegate (AdRewardAdaptor.Result result)
                         {
                             Debug.Log("[AdReward] completeDelegate key = " + key + " result = " + result);
                             adRewardEvent.Invoke("REWARDED", adaptor.GetAdName());
                         };
-                        adaptor.completeDelegate = d;
                         adaptor.Prepare();
                     }
                     catch (Exception ex)
