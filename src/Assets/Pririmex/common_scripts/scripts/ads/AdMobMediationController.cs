@@ -37,7 +37,7 @@ public class AdMobMediationController : MonoBehaviour
 
     private void RequestRewardBasedVideo()
     {
-		string appId = adUnitId_Android;
+		string adUnitId = adUnitId_Android;
     }
 
     #region RewardBasedVideo callback handlers
