@@ -39,12 +39,11 @@ namespace Pririmex
                     {
                         adaptor.Initalize();
                         string key = adaptor.GetRemoteConfigKey();
-                        AdRewardAdaptor.CompleteDelegate d = delegate (AdRewardAdaptor.Result result)
+                        adaptor.completeDelegate = delegate (AdRewardAdaptor.Result result)
                         {
                             Debug.Log("[AdReward] completeDelegate key = " + key + " result = " + result);
                             adRewardEvent.Invoke("REWARDED", adaptor.GetAdName());
                         };
-                        adaptor.completeDelegate = d;
                         adaptor.Prepare();
                     }
                     catch (Exception ex)
@@ -100,13 +99,13 @@ namespace Pririmex
             Debug.Log("doLot result = " + test);
             int number = 0;
             string hit = null;
-            foreach (string key2 in adRewardWeights.Keys)
+            foreach (string key in adRewardWeights.Keys)
             {
-                int weight2 = adRewardWeights[key2];
-                int after = number + weight2;
+                int weight = adRewardWeights[key];
+                int after = number + weight;
                 if (number <= test && test < after)
                 {
-                    hit = key2;
+                    hit = key;
                     break;
                 }
                 number = after;
