@@ -71,14 +71,14 @@ public class bookManager : UniqueObject<bookManager>
     /// </summary>
     public void Add(CATEGORY category, int id)
     {
-        GameObject global = GameObject.Find("Canvas-information/ViewObserver");
+        GameObject information = GameObject.Find("Canvas-information/ViewObserver");
 
         int index = 0;
         switch (category)
         {
         case CATEGORY.GOODS:	index = CUSTOMERMAX;	    // 商品
             if (!isGet[index + id]) {
-                global.GetComponent<informationViewObserver>().Show(informationViewObserver.CATEGORY.GOODS);
+                information.GetComponent<informationViewObserver>().Show(informationViewObserver.CATEGORY.GOODS);
             }
             break;
 
@@ -87,7 +87,7 @@ public class bookManager : UniqueObject<bookManager>
 
         case CATEGORY.CUSTOMER:	index = 0;	    // 客
             if (!isGet[index + id]) {
-                global.GetComponent<informationViewObserver>().Show(informationViewObserver.CATEGORY.CUSTOMER);
+                information.GetComponent<informationViewObserver>().Show(informationViewObserver.CATEGORY.CUSTOMER);
             }
             break;
         }
@@ -103,7 +103,7 @@ public class bookManager : UniqueObject<bookManager>
             if (!isGet[CUSTOMERMAX + GOODSMAX + GACHAMAX + letter]) {
                 isNew[CUSTOMERMAX + GOODSMAX + GACHAMAX + letter] = true;
                 isGet[CUSTOMERMAX + GOODSMAX + GACHAMAX + letter] = true;
-                global.GetComponent<informationViewObserver>().Show(informationViewObserver.CATEGORY.LETTER);
+                information.GetComponent<informationViewObserver>().Show(informationViewObserver.CATEGORY.LETTER);
 
 	            insideViewObserver.instance.ShowLetterIcon();
             }
@@ -181,8 +181,7 @@ public class bookManager : UniqueObject<bookManager>
             case CATEGORY.CUSTOMER: offset = 0; break;	    // 客
             case CATEGORY.LETTER: offset = CUSTOMERMAX + GOODSMAX + GACHAMAX; break;	    // 手紙
         }
-        int ret = index - offset;
-        return ret;
+        return index - offset;
     }
 
     /// <summary>
@@ -507,8 +506,8 @@ public class bookManager : UniqueObject<bookManager>
                 int idx = RandomEntry.instance.Get();
                 if (idx == -1) { return; }
                 CATEGORY c = BookIndexToCategory(idx);
-                int i2 = BookIndexToCategoryIndex(idx);
-                Add(c, i2);
+                int categoryIndex = BookIndexToCategoryIndex(idx);
+                Add(c, categoryIndex);
             }
         }
 
