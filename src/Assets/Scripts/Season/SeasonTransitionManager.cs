@@ -89,8 +89,7 @@ public class SeasonTransitionManager : UniqueObject<SeasonTransitionManager>
 		float fcloseTime=0;
 		for(int c=obj_Spring.Length-1; c>=0; c--){
 			
-			int v = c;
-			obj_Spring [v].transform.DOScale (new Vector3 (0,0,1), time*0.0811f).SetDelay (moveTime+time*0.18661f/seasonGrpObj[season].transform.childCount*c).SetEase (Ease.Linear);
+			obj_Spring [c].transform.DOScale (new Vector3 (0,0,1), time*0.0811f).SetDelay (moveTime+time*0.18661f/seasonGrpObj[season].transform.childCount*c).SetEase (Ease.Linear);
 
 			fcloseTime = moveTime+time*0.18661f/seasonGrpObj[season].transform.childCount*i;
 		}
