@@ -142,18 +142,18 @@ public class rainbowManager : UniqueObject<rainbowManager>
 
     public long GetFinishTime(){
 
-        float nowTime=0;
+        float remainTime=0;
 
         if (hasRainbowItem==false){
 
-            nowTime = (AddCount*28800f) - GetComponent<ExecManager>().nowParam.time;
+            remainTime = (AddCount*28800f) - GetComponent<ExecManager>().nowParam.time;
 
         }else{
 
-            nowTime = GetComponent<ExecManager>().nowParam.execSpan - GetComponent<ExecManager>().nowParam.time;
+            remainTime = GetComponent<ExecManager>().nowParam.execSpan - GetComponent<ExecManager>().nowParam.time;
         }
 
-        return (long)nowTime;
+        return (long)remainTime;
     }
 
 
