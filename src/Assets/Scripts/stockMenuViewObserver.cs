@@ -13,7 +13,7 @@ public class stockMenuViewObserver : menuViewObserver
     Button[] stockStockButtonList = new Button[5];
     public Text refMoneyText;
 
-	public Texture2D[] strategyImageList = new Texture2D[9];
+	public Texture2D[] strategyImageList = new Texture2D[strategyViewObserver.STRATEGYMAX];
 
     // Init
     void Awake()
