@@ -63,7 +63,7 @@ public class bookProfileViewObserver : menuViewObserver {
 
         if (!isInitialized)
         {
-            initButton("BUTTON_share", new UnityEngine.Events.UnityAction(OnClick));
+            initButton("BUTTON_share", OnClick);
         }
         isInitialized = true;
 
