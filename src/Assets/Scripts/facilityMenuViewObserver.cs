@@ -44,12 +44,12 @@ public class facilityMenuViewObserver : menuViewObserver
 		{
 			if (UniqueObject<debugManager>.instance.isAutoPlay)
 			{
-				bool buybootAll = false;
+				bool canBuyAny = false;
 				for (int i = 0; i < UniqueObject<facilityManager>.instance.GetMax(); ++i)
 				{
 					if (buyButtonList[i].activeSelf == true)
 					{
-						buybootAll = true;
+						canBuyAny = true;
 						if (UniqueObject<debugManager>.instance.canAutoAction() == true)
 						{
 							UniqueObject<debugManager>.instance.resetActionWait();
@@ -60,7 +60,7 @@ public class facilityMenuViewObserver : menuViewObserver
 					}
 				}
 
-				if(!buybootAll)
+				if(!canBuyAny)
 				{
 					OnCLickCloseButton();
 				}
