@@ -128,7 +128,7 @@ public class strategyViewObserver : menuViewObserver {
 				//---------------------------------------
 				// イベント設定
 				int index = i;
-		        Button btn = buttonStartList[i].GetComponent<Button>() as Button;
+		        Button btn = buttonStartList[i].GetComponent<Button>();
 				btn.onClick.RemoveAllListeners();
 				btn.onClick.AddListener(() => OnStartStrategy(index));
 
@@ -173,8 +173,7 @@ public class strategyViewObserver : menuViewObserver {
         }//for
 
         // 見本用のノードを消しておく
-        GameObject obj2 = refNode.gameObject;
-        obj2.SetActive (false);
+        refNode.gameObject.SetActive (false);
 
         isInitialized = true;
    }
