@@ -628,8 +628,8 @@ public class workManager : UniqueObject<workManager>
 		if(PlayerPrefs.HasKey("workList"))
 		{
 			workList.Clear();
-			int num = PlayerPrefs.GetInt("workList");
-			for(int i = 0;i < num;++i)
+			int count = PlayerPrefs.GetInt("workList");
+			for(int i = 0;i < count;++i)
 			{
 				string fixStr = "workList" + i.ToString();
 
@@ -657,8 +657,8 @@ public class workManager : UniqueObject<workManager>
 		if(PlayerPrefs.HasKey("finishList"))
 		{
 			finishList.Clear();
-			int num = PlayerPrefs.GetInt("finishList");
-			for(int i = 0;i < num;++i)
+			int count = PlayerPrefs.GetInt("finishList");
+			for(int i = 0;i < count;++i)
 			{
 				string fixStr = "finishList" + i.ToString();
 
