@@ -192,8 +192,7 @@ public class workManager : UniqueObject<workManager>
 
 		case "PLAY_TIME":
 			int minute = workParam[index].count;
-			string valueStr = minute.ToString();
-			desc = rawStr.Replace("#count", valueStr);
+			desc = rawStr.Replace("#count", minute.ToString());
 			break;
 		}
 
