@@ -389,7 +389,7 @@ public class workManager : UniqueObject<workManager>
 		}
 
 		// 不要になったものを削除
-		workList.RemoveAll(list => list.isFinish == true && list.type == "TOUCH_CUSTOMER" && list.rewardType != "BOOK");
+		workList.RemoveAll(item => item.isFinish == true && item.type == "TOUCH_CUSTOMER" && item.rewardType != "BOOK");
 	}
 
 	public int EntryRandomWorkTable()
