@@ -60,7 +60,7 @@ public class workStartObserver : menuViewObserver
 		textContentsInfo.text = aDescription;
 	}
 
-	public void SetRewardImage(string rewardtype, int rewardIndex)
+	public void SetRewardImage(string rewardtype, int rewardValue)
 	{
 		Text textRewardName = transform.parent.Find("DocumentRoot/SECTION_reward/TEXT_rewardName/text_rewardName").gameObject.GetComponent<Text>();
 
@@ -73,13 +73,13 @@ public class workStartObserver : menuViewObserver
 			textRewardName.text = UniqueObject<LocalizeManager>.instance.GetString("STR_WROK_REWARD_PREFIX") + UniqueObject<LocalizeManager>.instance.GetString("STR_WORK_REWARD_BOOK");
 
 			string prefix = "goods";
-			Sprite sprite = Resources.Load<Sprite>("Textures/" + prefix + (rewardIndex + 1).ToString("D2"));
+			Sprite sprite = Resources.Load<Sprite>("Textures/" + prefix + (rewardValue + 1).ToString("D2"));
 			rewardIcon.sprite = Sprite.Create(sprite.texture, new Rect(0, 0, sprite.texture.width, sprite.texture.height), Vector2.zero);
 			rewardIcon.color = new Color(0.3f, 0.3f, 0.3f);
 		}
 		else
 		{
-			textRewardName.text =  UniqueObject<LocalizeManager>.instance.GetString("STR_WORK_REWARD_GACHACOIN") + " x "+ rewardIndex.ToString();
+			textRewardName.text =  UniqueObject<LocalizeManager>.instance.GetString("STR_WORK_REWARD_GACHACOIN") + " x "+ rewardValue.ToString();
 
 			transform.parent.Find("DocumentRoot/SECTION_reward/IMAGE_rewardIcon/image_rewardIcon").gameObject.SetActive(false);
 			transform.parent.Find("DocumentRoot/SECTION_reward/IMAGE_gachaCoin/image_gachaCoin").gameObject.SetActive(true);
