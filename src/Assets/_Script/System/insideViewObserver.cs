@@ -21,7 +21,7 @@ public class insideViewObserver : UniqueObject<insideViewObserver> {
 	void Update () {
 	}
 	public void ShowLetterIcon(){
-		for (int i = 0; i < 24; i++) {
+		for (int i = 0; i < bookManager.LETTERMAX; i++) {
 			if (bookManager.instance.isNew [bookManager.instance.CategoryIndexToBookIndex (bookManager.CATEGORY.LETTER, i)] == true) {
 				refLetterIcon.gameObject.SetActive (true);
 				return;
@@ -32,7 +32,7 @@ public class insideViewObserver : UniqueObject<insideViewObserver> {
 		refLetterIcon.gameObject.SetActive (false);
 	}
 	private void OnClick(){
-		for (int i = 0; i < 24; i++) {
+		for (int i = 0; i < bookManager.LETTERMAX; i++) {
             if (bookManager.instance.isNew[bookManager.instance.CategoryIndexToBookIndex(bookManager.CATEGORY.LETTER, bookManager.instance.letterOpen.param[i].ID - 1)] == true) {
 				bookManager.instance.OpenBookProfile(bookManager.CATEGORY.LETTER, bookManager.instance.letterOpen.param[i].ID - 1, false);
 				SoundManager.instance.PlaySE (SoundData.SE.BUTTON_OK);
