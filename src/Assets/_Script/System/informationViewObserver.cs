@@ -81,13 +81,13 @@ public class informationViewObserver : MonoBehaviour
 	}
     public void Show(CATEGORY category) {
 
-        var globalViewObserver = GameObject.Find("Canvas-global/ViewObserver");
+        var globalView = GameObject.Find("Canvas-global/ViewObserver");
         switch (category) {
             case CATEGORY.LETTER:
             case CATEGORY.CUSTOMER:
             case CATEGORY.GOODS:
                 SoundManager.instance.PlaySE(SoundData.SE.INFOMATION2);
-                globalViewObserver.GetComponent<globalViewObserver>().ShowNweMark(global::globalViewObserver.TYPE.ZUKAN);
+                globalView.GetComponent<globalViewObserver>().ShowNweMark(globalViewObserver.TYPE.ZUKAN);
                 break;
 
 			case CATEGORY.RAINBOWBALL:
