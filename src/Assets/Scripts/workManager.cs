@@ -192,8 +192,7 @@ public class workManager : UniqueObject<workManager>
 
 		case "PLAY_TIME":
 			int minute = workParam[index].count;
-			string valueStr = minute.ToString();
-			desc = rawStr.Replace("#count", valueStr);
+			desc = rawStr.Replace("#count", minute.ToString());
 			break;
 		}
 
@@ -390,7 +389,7 @@ public class workManager : UniqueObject<workManager>
 		}
 
 		// 不要になったものを削除
-		workList.RemoveAll(list => list.isFinish == true && list.type == "TOUCH_CUSTOMER" && list.rewardType != "BOOK");
+		workList.RemoveAll(item => item.isFinish == true && item.type == "TOUCH_CUSTOMER" && item.rewardType != "BOOK");
 	}
 
 	public int EntryRandomWorkTable()
@@ -628,8 +627,8 @@ public class workManager : UniqueObject<workManager>
 		if(PlayerPrefs.HasKey("workList"))
 		{
 			workList.Clear();
-			int num = PlayerPrefs.GetInt("workList");
-			for(int i = 0;i < num;++i)
+			int count = PlayerPrefs.GetInt("workList");
+			for(int i = 0;i < count;++i)
 			{
 				string fixStr = "workList" + i.ToString();
 
@@ -657,8 +656,8 @@ public class workManager : UniqueObject<workManager>
 		if(PlayerPrefs.HasKey("finishList"))
 		{
 			finishList.Clear();
-			int num = PlayerPrefs.GetInt("finishList");
-			for(int i = 0;i < num;++i)
+			int count = PlayerPrefs.GetInt("finishList");
+			for(int i = 0;i < count;++i)
 			{
 				string fixStr = "finishList" + i.ToString();
 
