@@ -475,7 +475,7 @@ public class customerManager : UniqueObject<customerManager>
     public void Load()
     {
         double sec = TimeManager.instance.GetSleepSec();
-        double oneHour = 1800;
+        double halfHour = 1800;
         double advanceHour = (double)constantParam.instance.GetValue("kareAdvanceTime") * UniqueObject<facilityManager>.instance.GetBuildFacilityCount();
 
         //初期化
@@ -513,7 +513,7 @@ public class customerManager : UniqueObject<customerManager>
                 {
                     isKare = false;
                 }
-                if(sec >= oneHour + advanceHour || !isKare)
+                if(sec >= halfHour + advanceHour || !isKare)
                 {
                     obj.GetComponent<customer>().SetKare(true);
                 } 
