@@ -508,12 +508,12 @@ public class customerManager : UniqueObject<customerManager>
                 customerList.Add(obj);
 
                 //もしロード時までに30分経過していたら枯れに戻す処理
-                bool isKare = true;
+                bool isNotKare = true;
                 if (bool.Parse(PlayerPrefs.GetString("customerKare" + i.ToString())))
                 {
-                    isKare = false;
+                    isNotKare = false;
                 }
-                if(sec >= halfHour + advanceHour || !isKare)
+                if(sec >= halfHour + advanceHour || !isNotKare)
                 {
                     obj.GetComponent<customer>().SetKare(true);
                 } 
