@@ -42,7 +42,7 @@ public class effectManager : UniqueObject<effectManager>
     /// <param name="pos"></param>
     public void Create(TYPE type, Vector3 pos)
     {
-        GameObject effectCube = Instantiate(this.effectList[(int)type], pos, Quaternion.identity, base.transform.parent.gameObject.transform);
+        Instantiate(this.effectList[(int)type], pos, Quaternion.identity, base.transform.parent.gameObject.transform);
     }
 
 }
