@@ -125,16 +125,16 @@ public class goodsManager : UniqueObject<goodsManager>
 
     public int GetCustomerGoodsCount()
     {
-        int val = 0;
+        int count = 0;
         for (int i = 0; goodsParam.param.Count > i; ++i)
         {
             //お客さんから得られるもののものだけカウント
             if (goodsParam.param[i].fromCustomer)
             {
-                val++;
+                count++;
             }
         }
-        return val;
+        return count;
     }
 
     public int GetCustomerGoodsID(int index)
