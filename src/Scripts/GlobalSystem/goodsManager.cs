@@ -139,14 +139,14 @@ public class goodsManager : UniqueObject<goodsManager>
 
     public int GetCustomerGoodsID(int index)
     {
-        int i2 = 0;
+        int customerGoodsIndex = 0;
         for (int i = 0; goodsParam.param.Count > i; ++i)
         {
             //お客さんから得られるもののものだけカウント
             if (goodsParam.param[i].fromCustomer)
             {
-                if (index == i2) return i;
-                ++i2;
+                if (index == customerGoodsIndex) return i;
+                ++customerGoodsIndex;
             }
         }
         return -1;
