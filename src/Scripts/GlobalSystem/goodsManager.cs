@@ -74,8 +74,7 @@ public class goodsManager : UniqueObject<goodsManager>
 
     public Sprite GetSprite(int id)
     {
-        var sprite = Resources.Load<Sprite>("Textures/goods" + id.ToString("D2"));
-        return sprite;
+        return Resources.Load<Sprite>("Textures/goods" + id.ToString("D2"));
     }
 
     public void Create(Vector3 pos, int id)
