@@ -48,8 +48,7 @@ public class globalViewObserver : MonoBehaviour
         if (Debug.isDebugBuild && UniqueObject<debugManager>.instance.isAutoPlay && !UniqueObject<menuStatusManager>.instance.isOpen() && UniqueObject<debugManager>.instance.canAutoAction())
         {
             UniqueObject<debugManager>.instance.resetActionWait();
-            int returnvalue = UnityEngine.Random.Range(0, 3);
-            switch (returnvalue)
+            switch (UnityEngine.Random.Range(0, 3))
             {
                 case 0:
                     if (UniqueObject<stockManager>.instance.stockID == -1) { OnClick(0); }
