@@ -74,8 +74,7 @@ public class goodsManager : UniqueObject<goodsManager>
 
     public Sprite GetSprite(int id)
     {
-        var sprite = Resources.Load<Sprite>("Textures/goods" + id.ToString("D2"));
-        return sprite;
+        return Resources.Load<Sprite>("Textures/goods" + id.ToString("D2"));
     }
 
     public void Create(Vector3 pos, int id)
@@ -125,28 +124,28 @@ public class goodsManager : UniqueObject<goodsManager>
 
     public int GetCustomerGoodsCount()
     {
-        int val = 0;
+        int count = 0;
         for (int i = 0; goodsParam.param.Count > i; ++i)
         {
             //お客さんから得られるもののものだけカウント
             if (goodsParam.param[i].fromCustomer)
             {
-                val++;
+                count++;
             }
         }
-        return val;
+        return count;
     }
 
     public int GetCustomerGoodsID(int index)
     {
-        int i2 = 0;
+        int customerGoodsIndex = 0;
         for (int i = 0; goodsParam.param.Count > i; ++i)
         {
             //お客さんから得られるもののものだけカウント
             if (goodsParam.param[i].fromCustomer)
             {
-                if (index == i2) return i;
-                ++i2;
+                if (index == customerGoodsIndex) return i;
+                ++customerGoodsIndex;
             }
         }
         return -1;

@@ -475,7 +475,7 @@ public class customerManager : UniqueObject<customerManager>
     public void Load()
     {
         double sec = TimeManager.instance.GetSleepSec();
-        double oneHour = 1800;
+        double halfHour = 1800;
         double advanceHour = (double)constantParam.instance.GetValue("kareAdvanceTime") * UniqueObject<facilityManager>.instance.GetBuildFacilityCount();
 
         //初期化
@@ -508,12 +508,12 @@ public class customerManager : UniqueObject<customerManager>
                 customerList.Add(obj);
 
                 //もしロード時までに30分経過していたら枯れに戻す処理
-                bool isKare = true;
+                bool isNotKare = true;
                 if (bool.Parse(PlayerPrefs.GetString("customerKare" + i.ToString())))
                 {
-                    isKare = false;
+                    isNotKare = false;
                 }
-                if(sec >= oneHour + advanceHour || !isKare)
+                if(sec >= halfHour + advanceHour || !isNotKare)
                 {
                     obj.GetComponent<customer>().SetKare(true);
                 } 
